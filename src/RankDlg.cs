@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Rank dialog with no behavior of its own beyond BaseDlg.
+/// </summary>
+public class RankDlg : BaseDlg
+{
+	public RankDlg()
+	{
+	}
+}
