@@ -1,0 +1,179 @@
+// The engine's part of the stand-in: the scene registry, the frame call the host makes, the
+// life-cycle messages and a way to clear the whole scene. Not a Unity type: only the host program
+// and the tests call it.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public static class Host
+    {
+        internal static readonly List<GameObject> objects = new List<GameObject>();
+        internal static readonly List<Behaviour> behaviours = new List<Behaviour>();
+        internal static readonly HashSet<KeyCode> heldKeys = new HashSet<KeyCode>();
+        static int loading;
+
+        public static int frameCount { get; private set; }
+
+        /// <summary>Every exception a message, coroutine, tween or callback threw, as Unity logs them.</summary>
+        public static readonly List<Exception> Exceptions = new List<Exception>();
+
+        /// <summary>Builds a scene: objects made in build get Awake/OnEnable only once all is built.</summary>
+        public static void Load(Action build)
+        {
+            loading++;
+            try { build(); }
+            finally { loading--; }
+            if (loading > 0) return;
+            foreach (GameObject go in objects.ToArray())
+            {
+                if (go.transform.parent == null && go.inScene) Sync(go);
+            }
+        }
+
+        /// <summary>A root object outside the scene (a prefab or asset): cloned, never run.</summary>
+        public static GameObject CreateAsset(string name) => new GameObject(name) { isAsset = true };
+
+        /// <summary>Holds a key for the next frame (Input.GetKey).</summary>
+        public static void HoldKey(KeyCode key) => heldKeys.Add(key);
+
+        /// <summary>One frame of that many seconds: Start, Update, coroutines, then tweens.</summary>
+        public static void Frame(float seconds)
+        {
+            frameCount++;
+            Time.unscaledDeltaTime = seconds;
+            Time.deltaTime = seconds * Time.timeScale;
+            Time.time += Time.deltaTime;
+            foreach (Behaviour b in behaviours.ToArray())
+            {
+                if (b is MonoBehaviour mb && mb.live && !mb.started)
+                {
+                    mb.started = true;
+                    mb.Send("Start");
+                }
+            }
+            foreach (Behaviour b in behaviours.ToArray())
+            {
+                if (b.live && (b.started || !(b is MonoBehaviour))) b.EngineUpdate();
+            }
+            CoroutineRunner.Step();
+            DG.Tweening.DOTween.Step(Time.deltaTime);
+            heldKeys.Clear();
+        }
+
+        /// <summary>Drops the whole scene, coroutines, tweens and engine settings: a fresh start.</summary>
+        public static void ClearScene()
+        {
+            foreach (GameObject go in objects.ToArray())
+            {
+                go.destroyed = true;
+                foreach (Component c in go.components) c.destroyed = true;
+            }
+            objects.Clear();
+            behaviours.Clear();
+            heldKeys.Clear();
+            Exceptions.Clear();
+            CoroutineRunner.Clear();
+            DG.Tweening.DOTween.KillAll();
+            Time.timeScale = 1;
+            Time.time = 0;
+            frameCount = 0;
+            RenderSettings.Reset();
+        }
+
+        /// <summary>Runs engine-called code; an exception is logged and kept, not thrown.</summary>
+        internal static object Call(Func<object> f)
+        {
+            try { return f(); }
+            catch (Exception e)
+            {
+                Report(e);
+                return null;
+            }
+        }
+
+        internal static void Call(Action a) => Call(() => { a(); return null; });
+
+        internal static void Report(Exception e)
+        {
+            while (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
+            Exceptions.Add(e);
+            Debug.LogException(e);
+        }
+
+        /// <summary>Delivers Awake/OnEnable/OnDisable to every behaviour of the object and its children as their state asks.</summary>
+        internal static void Sync(GameObject go)
+        {
+            if (loading > 0) return;
+            foreach (Component c in go.components.ToArray()) Sync(c as Behaviour);
+            foreach (Transform child in go.transform.children.ToArray()) Sync(child.gameObject);
+        }
+
+        internal static void Sync(Behaviour b)
+        {
+            if (b == null || loading > 0 || b.destroyed) return;
+            GameObject go = b.gameObject;
+            bool active = go.activeInHierarchy && go.inScene;
+            if (active && !b.awoken)
+            {
+                b.awoken = true;
+                b.OnAwake();
+                if (b.destroyed) return;
+                active = go.activeInHierarchy && go.inScene;
+            }
+            bool shouldLive = active && b.enabled;
+            if (shouldLive && !b.live)
+            {
+                b.live = true;
+                b.OnLive(true);
+            }
+            else if (!shouldLive && b.live)
+            {
+                b.live = false;
+                b.OnLive(false);
+            }
+            if (!active && b is MonoBehaviour mb) CoroutineRunner.StopAll(mb);
+        }
+
+        /// <summary>A destroyed behaviour: OnDisable, OnDestroy, its coroutines end.</summary>
+        internal static void Unload(Behaviour b)
+        {
+            if (b.live)
+            {
+                b.live = false;
+                b.OnLive(false);
+            }
+            if (b is MonoBehaviour mb) CoroutineRunner.StopAll(mb);
+            if (b.awoken) b.OnDestroyed();
+            behaviours.Remove(b);
+        }
+    }
+
+    public static class Time
+    {
+        public static float deltaTime { get; internal set; }
+        public static float unscaledDeltaTime { get; internal set; }
+        public static float time { get; internal set; }
+        public static float timeScale { get; set; } = 1;
+    }
+
+    public static class Input
+    {
+        public static bool GetKey(KeyCode key) => Host.heldKeys.Contains(key);
+    }
+
+    public enum KeyCode
+    {
+        None = 0,
+        Escape = 27,
+    }
+
+    public static class Debug
+    {
+        public static void Log(object message) => Console.Error.WriteLine(message);
+        public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + message);
+        public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
+        public static void LogException(Exception exception) => Console.Error.WriteLine("Exception: " + exception);
+    }
+}
