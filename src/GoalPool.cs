@@ -4,7 +4,6 @@ using DG.Tweening;
 using JalveTia;
 using JalveTia.Pool;
 using JalveTia.Comp;
-using static Enums;
 
 //灌篮模式的球对象池
 public class GoalPool : BaseBehavior
@@ -106,7 +105,7 @@ public class GoalPool : BaseBehavior
         //物件类型
         one._itemType = goalItemType;
         //默认为篮球（需要判断碰撞）
-        if (one._itemType == GoalItemType.Ball)
+        if (one._itemType == GoalItemType.GoalItem_Ball)
         {
             // Only balls take the index; other item types keep whatever index the pooled instance
             // already had.

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 public class PointLayer : BaseLayer
@@ -47,11 +46,11 @@ public class PointLayer : BaseLayer
 
         // Each mode sets its title and the teachInfo entry, then either builds the grid or
         // refreshes it.
-        if (MonoSingleton<GameInfo>.Instance._gameMode == GameMode.General)
+        if (MonoSingleton<GameInfo>.Instance._gameMode == GameMode.Checkpoint)
         {
             currentMode.text = "疯狂粘方块";
 
-            // Only the General mode shows the teaching entry. It is given index -1 so it never
+            // Only the Checkpoint mode shows the teaching entry. It is given index -1 so it never
             // matches a grid index from 0 to 99.
             teachInfo.gameObject.SetActive(true);
             teachInfo.index = -1;
@@ -187,7 +186,7 @@ public class PointLayer : BaseLayer
                     else
                     {
                         point.jiesuoAnima.gameObject.SetActive(false);
-                        point.GetComponent<Button>().enabled = false;
+                        point.GetComponent<Button>().enabled = true;
                         point.pointColor.sprite = pointSprites[0];
                         point.coinReward.SetActive(true);
                     }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using System;
 using System.IO;
-using UnityEngine.Networking;
 
 public class ResourceManager : MonoSingleton<ResourceManager>
 {

@@ -218,9 +218,9 @@ public class RewardDlg : BaseDlg
         notyet[currentNum].SetActive(false);
 
         List<int > propIdx = new List<int >();
-        // Switches on the raw login count, not on the slot index. The diamond amounts for counts 1
-        // to 7 are 10, 20, 30, 30, 40, 50 and 50.
-        switch (_logInNum)
+        // Switches on the slot, day 1 to 7 of the track. The diamond amounts for days 1 to 7 are
+        // 10, 20, 30, 30, 40, 50 and 50.
+        switch (currentNum + 1)
         {
             case 1:
                 //获得钻石10
@@ -438,8 +438,8 @@ public class RewardDlg : BaseDlg
         notyet[currentNum].SetActive(false);
 
         List<int> propIdx = new List<int>();
-        // The cash amounts for login counts 1 to 7 are 0.5, 1.0, 1.0, 0.5, 0.5, 0.5 and 5.0.
-        switch (_logInNum)
+        // The cash amounts for days 1 to 7 of the track are 0.5, 1.0, 1.0, 0.5, 0.5, 0.5 and 5.0.
+        switch (currentNum + 1)
         {
             case 1:
                 //0.5
@@ -534,8 +534,8 @@ public class RewardDlg : BaseDlg
             notyet[currentNum].SetActive(false);
 
             List<int> propIdx = new List<int>();
-            // The same diamond amounts and dialog layout as in GetReward for counts 1 to 7.
-            switch (_logInNum)
+            // The same diamond amounts and dialog layout as in GetReward for days 1 to 7.
+            switch (currentNum + 1)
             {
                 case 1:
                     //获得钻石10

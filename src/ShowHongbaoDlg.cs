@@ -172,7 +172,7 @@ public class ShowHongbaoDlg : BaseDlg
         else
         {
             c_money = Math.Round((10 - AppData.Instance.CumulativeMoney) * 0.02f, 2);
-            c_money = c_money == 0 ? 0.01f : c_money;
+            c_money = c_money == 0 ? 0.01 : c_money;
 
             AppData.Instance.CumulativeMoney += c_money;
         }

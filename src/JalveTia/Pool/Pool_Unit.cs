@@ -1,12 +1,12 @@
 namespace JalveTia.Pool
 {
     /// <summary>
-    /// Implementers report a Pool_UnitState, accept their owning list as object, and restore
+    /// Implementers report their Pool_Type, accept their owning list as object, and restore
     /// themselves.
     /// </summary>
     public interface Pool_Unit
     {
-        Pool_UnitState state();
+        Pool_Type state();
         void setParentList(object parentList);
         void restore();
     }
