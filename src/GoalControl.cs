@@ -1,0 +1,91 @@
+using UnityEngine;
+using SonicBloom.Koreo;
+using SonicBloom.Koreo.Players;
+
+//灌篮模式的游戏控制：按谱面发球，记录本局成绩
+public class GoalControl : MonoBehaviour
+{
+    public static GoalControl _instance;
+
+    [Header("音乐播放器（谱面同步）")]
+    public SimpleMusicPlayer musicPlayer;
+
+    [Header("发球点")]
+    public Transform launchPoint;
+
+    [Header("是否在游戏中")]
+    public bool isGame;
+
+    [Header("开场音乐前奏中")]
+    public bool isForwardS;
+    [Header("前奏计时（帧）")]
+    public int _forwardTime;
+
+    [Header("本局计时")]
+    public float _timer;
+
+    [Header("本局得分")]
+    public int _score;
+
+    [Header("失误次数")]
+    public int LoseNum;
+
+    [Header("是否连续空心球")]
+    public bool isPerfect;
+    [Header("连续空心球次数")]
+    public int perfectNum;
+
+    [Header("是否通关")]
+    public bool isPass;
+    [Header("是否进入下一关")]
+    public bool isToNext;
+    [Header("是否解锁新关卡（关卡界面播放解锁动画后清除）")]
+    public bool isUnlock;
+
+    [Header("本关的球数")]
+    public int allNum;
+    [Header("已经发出的球数")]
+    public int ballIndex;
+
+    void Awake()
+    {
+        _instance = this;
+    }
+
+    /// <summary>
+    /// 重置一局（isUnlock 留给关卡界面处理）
+    /// </summary>
+    public void Init()
+    {
+        isGame = false;
+        isForwardS = false;
+        _forwardTime = 0;
+        _timer = 0;
+        _score = 0;
+        LoseNum = 0;
+        isPerfect = false;
+        perfectNum = 0;
+        isPass = false;
+        isToNext = false;
+        ballIndex = 0;
+    }
+
+    /// <summary>
+    /// 本关谱面的事件数，即本关的球数
+    /// </summary>
+    public void GetNUm()
+    {
+        int id = AppData.Instance.GoalCurrentID;
+        allNum = GameInfo.Instance._koreographyList[id].GetTrackByID("GoalPlayer" + id).GetAllEvents().Count;
+    }
+
+    /// <summary>
+    /// 谱面事件：发出下一个球，更新时间进度条
+    /// </summary>
+    public void FireEventDebugLog(KoreographyEvent evt)
+    {
+        GoalPool._instance.CreateOne(launchPoint.position, GoalItemType.GoalItem_Ball, ballIndex);
+        ballIndex++;
+        GoalRunLayer._instance.T_slider.fillAmount = (float)ballIndex / allNum;
+    }
+}
