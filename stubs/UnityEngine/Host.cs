@@ -3,6 +3,7 @@
 // and the tests call it.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -34,6 +35,9 @@ namespace UnityEngine
 
         /// <summary>A root object outside the scene (a prefab or asset): cloned, never run.</summary>
         public static GameObject CreateAsset(string name) => new GameObject(name) { isAsset = true };
+
+        /// <summary>The scene's root objects, in the order they were made.</summary>
+        public static GameObject[] Roots() => objects.Where(go => go.transform.parent == null && go.inScene).ToArray();
 
         /// <summary>Holds a key for the next frame (Input.GetKey).</summary>
         public static void HoldKey(KeyCode key) => heldKeys.Add(key);
@@ -80,6 +84,10 @@ namespace UnityEngine
             Time.time = 0;
             frameCount = 0;
             RenderSettings.Reset();
+            Application.systemLanguage = Application.deviceLanguage;
+            SystemInfo.deviceModel = Environment.MachineName;
+            Screen.width = 1080;
+            Screen.height = 1920;
         }
 
         /// <summary>Runs engine-called code; an exception is logged and kept, not thrown.</summary>

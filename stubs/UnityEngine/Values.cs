@@ -166,14 +166,10 @@ namespace UnityEngine
 
     public static class Application
     {
-        static SystemLanguage? language;
-
         /// <summary>The device language, from the machine's culture; the host may set another.</summary>
-        public static SystemLanguage systemLanguage
-        {
-            get => language ?? FromCulture(CultureInfo.CurrentUICulture);
-            set => language = value;
-        }
+        public static SystemLanguage systemLanguage { get; set; } = deviceLanguage;
+
+        internal static SystemLanguage deviceLanguage => FromCulture(CultureInfo.CurrentUICulture);
 
         static SystemLanguage FromCulture(CultureInfo c)
         {

@@ -1,0 +1,113 @@
+// The player's input and what the screen shows, for the start program and the tests: presses a
+// named button, turns a toggle on, puts the pointer down or up, holds a key for a frame, runs time in
+// frames of 1/30 s, and reads the layer shown, the open dialogs and their active texts.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public static class Driver
+{
+    public const float FrameSeconds = 1 / 30f;
+
+    public static void Frame() => Host.Frame(FrameSeconds);
+
+    public static void Wait(float seconds)
+    {
+        for (int i = 0; i < Math.Max(1, (int)Math.Round(seconds / FrameSeconds)); i++) Frame();
+    }
+
+    /// <summary>Active components of that type on objects of that name, topmost (last drawn) last.</summary>
+    static List<T> Active<T>(string name) where T : Component =>
+        Host.Roots().SelectMany(r => r.GetComponentsInChildren<T>()).Where(c => c.name == name).ToList();
+
+    /// <summary>Presses the active, enabled button of that name: the topmost, or the index-th in scene order.</summary>
+    public static bool Click(string name, int index = -1)
+    {
+        List<Button> found = Active<Button>(name).Where(b => b.enabled).ToList();
+        if (found.Count == 0 || index >= found.Count) return false;
+        Button button = index < 0 ? found[found.Count - 1] : found[index];
+        Run(() => button.onClick.Invoke());
+        Frame();
+        return true;
+    }
+
+    public static bool Toggle(string name)
+    {
+        Toggle toggle = Active<Toggle>(name).LastOrDefault();
+        if (toggle == null) return false;
+        Run(() => toggle.isOn = true);
+        Frame();
+        return true;
+    }
+
+    public static bool Press(string name) => Pointer<IPointerDownHandler>(name, h => h.OnPointerDown(new PointerEventData()));
+    public static bool Release(string name) => Pointer<IPointerUpHandler>(name, h => h.OnPointerUp(new PointerEventData()));
+
+    static bool Pointer<T>(string name, Action<T> send)
+    {
+        Transform target = Active<Transform>(name).LastOrDefault();
+        if (target == null) return false;
+        foreach (T handler in target.GetComponents<T>()) Run(() => send(handler));
+        Frame();
+        return true;
+    }
+
+    public static bool Key(string name)
+    {
+        if (!Enum.TryParse(name, out KeyCode key)) return false;
+        Host.HoldKey(key);
+        Frame();
+        return true;
+    }
+
+    /// <summary>Whether the next ads are watched to the end or closed early.</summary>
+    public static void Ads(bool watch) => SDKTool._instan.closeAds = !watch;
+
+    /// <summary>The input system logs what a handler throws, as Unity's event system does.</summary>
+    static void Run(Action a)
+    {
+        try { a(); }
+        catch (Exception e)
+        {
+            while (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
+            Host.Exceptions.Add(e);
+            Debug.LogException(e);
+        }
+    }
+
+    public static BaseLayer ShownLayer() =>
+        (BaseLayer)typeof(UIMgr).GetField("_showLayer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(UIMgr.Instance);
+
+    /// <summary>Dialogs showing, bottom to top.</summary>
+    public static List<BaseDlg> OpenDialogs()
+    {
+        var root = (Transform)typeof(UIMgr).GetField("_dlgRoot", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(UIMgr.Instance);
+        return root.GetComponentsInChildren<BaseDlg>().Where(d => d.transform.parent == root).ToList();
+    }
+
+    /// <summary>The active, non-empty texts under a screen, by their path.</summary>
+    public static List<string> Texts(Component screen) =>
+        screen.GetComponentsInChildren<Text>().Where(t => t.text.Length > 0)
+            .Select(t => Path(t.transform, screen.transform) + ": " + t.text.Replace("\n", "\\n")).ToList();
+
+    static string Path(Transform t, Transform top) => t == top ? t.name : Path(t.parent, top) + "/" + t.name;
+
+    public static string Describe()
+    {
+        var sb = new StringBuilder();
+        BaseLayer layer = ShownLayer();
+        List<BaseDlg> dialogs = OpenDialogs();
+        sb.AppendLine("layer: " + (layer == null ? "(none)" : layer.name));
+        sb.AppendLine("dialogs: " + (dialogs.Count == 0 ? "(none)" : string.Join(", ", dialogs.Select(d => d.name))));
+        foreach (Component screen in new Component[] { layer }.Concat(dialogs).Where(s => s != null && s.gameObject.activeInHierarchy))
+        {
+            foreach (string text in Texts(screen)) sb.AppendLine("  " + text);
+        }
+        return sb.ToString();
+    }
+}

@@ -1,0 +1,35 @@
+// Each test starts from a fresh scene of example/'s builder, with its own saved data, after the
+// first frame (UIMgr.Start has run and the splash shows). Tests run one at a time: the engine is static.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class SceneTest : IDisposable
+{
+    protected readonly string prefs = Path.GetTempFileName();
+
+    protected SceneTest()
+    {
+        SceneBuilder.Build(prefs);
+        Driver.Frame();
+    }
+
+    /// <summary>Runs frames until the splash has handed over to the merge screen.</summary>
+    protected static void ToMerge()
+    {
+        for (int i = 0; i < 300 && Driver.ShownLayer() is SplashLayer; i++) Driver.Frame();
+        Assert.IsType<MergeLayer>(Driver.ShownLayer());
+    }
+
+    /// <summary>Clicks a button that must be there.</summary>
+    protected static void Click(string name, int index = -1) => Assert.True(Driver.Click(name, index), "no active button " + name);
+
+    public void Dispose()
+    {
+        File.Delete(prefs);
+        Assert.Empty(Host.Exceptions);
+    }
+}
