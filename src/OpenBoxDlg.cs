@@ -48,7 +48,12 @@ public class OpenBoxDlg : BaseDlg
             //领取显示的奖励
             case "GetBtn":
                 UIMgr uiMgr = MonoSingleton<UIMgr>.Instance;
-                if (Diamond.activeSelf)
+                // 大招先判断：CheckLayer 的大招奖励不关钻石图标
+                if (R_prop.activeSelf)
+                {
+                    uiMgr.CollectCoin(btn.transform, uiMgr.propEnd, 10, addNum, 4, null);
+                }
+                else if (Diamond.activeSelf)
                 {
                     uiMgr.CollectCoin(btn.transform, uiMgr.diamondEnd, 10, addNum, 1, null);
                 }
@@ -59,10 +64,6 @@ public class OpenBoxDlg : BaseDlg
                 else if (Xin.activeSelf)
                 {
                     uiMgr.CollectCoin(btn.transform, uiMgr.xinEnd, 10, addNum, 2, null);
-                }
-                else if (R_prop.activeSelf)
-                {
-                    uiMgr.CollectCoin(btn.transform, uiMgr.propEnd, 10, addNum, 4, null);
                 }
                 uiMgr.HideDlg<OpenBoxDlg>();
                 break;
