@@ -171,10 +171,11 @@ public static class SceneBuilder
         var layerRoot = (Transform)typeof(UIMgr).GetField("_layerRoot", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ui);
         var dlgRoot = (Transform)typeof(UIMgr).GetField("_dlgRoot", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ui);
         foreach (Type t in layers) Screen(t, layerRoot);
-        foreach (Type t in dialogs) Screen(t, dlgRoot);
+        // Dialogs are saved hidden: each wakes when first shown (RewardDlg counts the day's sign-in then).
+        foreach (Type t in dialogs) Screen(t, dlgRoot).SetActive(false);
     }
 
-    static void Screen(Type type, Transform under)
+    static GameObject Screen(Type type, Transform under)
     {
         GameObject go = Child(type.Name, under);
         Component screen = go.AddComponent(type);
@@ -243,6 +244,7 @@ public static class SceneBuilder
         {
             foreach (string path in paths) Wire(screen, path);
         }
+        return go;
     }
 
     /// <summary>The merge spots, laid out by LayoutPark, with a gift box in the first.</summary>
