@@ -81,7 +81,7 @@ namespace SonicBloom.Koreo.Players
         private bool playing;
 
         public bool IsPlaying => playing;
-        public int GetSampleTime() => (int)sampleTime;
+
 
         public void LoadSong(Koreography koreo, int startSampleTime = 0, bool autoPlay = true)
         {

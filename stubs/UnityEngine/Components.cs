@@ -81,13 +81,12 @@ namespace UnityEngine
         public bool loop;
         private bool paused;
         public bool isPlaying { get; private set; }
-        public AudioClip lastOneShot { get; private set; }
 
         public void Play() { isPlaying = clip != null; paused = false; }
         public void Pause() { if (isPlaying) { isPlaying = false; paused = true; } }
         public void UnPause() { if (paused) { isPlaying = true; paused = false; } }
         public void Stop() { isPlaying = false; paused = false; }
-        public void PlayOneShot(AudioClip oneShot) => lastOneShot = oneShot;
+        public void PlayOneShot(AudioClip oneShot) { }
     }
 
     public class Texture : Object
@@ -110,9 +109,8 @@ namespace UnityEngine
     {
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) =>
-            new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture.name };
+            new Sprite { texture = texture, rect = rect, name = texture.name };
     }
 }

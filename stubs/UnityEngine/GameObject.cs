@@ -29,8 +29,6 @@ namespace UnityEngine
             Host.objects.Add(this);
         }
 
-        public GameObject gameObject => this;
-        public string tag { get; set; } = "Untagged";
         public bool activeSelf => m_Active;
         public bool activeInHierarchy => !destroyed && m_Active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
@@ -136,16 +134,6 @@ namespace UnityEngine
             foreach (Component c in go.components) if (c is T t && !c.destroyed) list.Add(t);
             foreach (Transform child in go.transform.children) Collect(child.gameObject, includeInactive, list);
         }
-
-        /// <summary>The first active object of that name in the scene.</summary>
-        public static GameObject Find(string name)
-        {
-            foreach (GameObject go in Host.objects)
-            {
-                if (go.name == name && go.activeInHierarchy && go.inScene) return go;
-            }
-            return null;
-        }
     }
 
     public class Component : Object
@@ -155,7 +143,6 @@ namespace UnityEngine
         public GameObject gameObject => m_GameObject;
         public Transform transform => m_GameObject?.transform;
         public override string name { get => m_GameObject.name; set => m_GameObject.name = value; }
-        public string tag { get => m_GameObject.tag; set => m_GameObject.tag = value; }
 
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
         public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
@@ -228,10 +215,8 @@ namespace UnityEngine
             return CoroutineRunner.Start(this, routine);
         }
 
-        public void StopCoroutine(Coroutine routine) => CoroutineRunner.Stop(routine);
         public void StopAllCoroutines() => CoroutineRunner.StopAll(this);
 
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class ScriptableObject : Object

@@ -42,19 +42,13 @@ namespace UnityEngine
             File.WriteAllLines(path, lines);
         }
 
-        public static bool HasKey(string key) => Values().ContainsKey(key);
-
         public static int GetInt(string key, int defaultValue = 0) =>
             Values().TryGetValue(key, out string v) && int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i) ? i : defaultValue;
-
-        public static float GetFloat(string key, float defaultValue = 0) =>
-            Values().TryGetValue(key, out string v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : defaultValue;
 
         public static string GetString(string key, string defaultValue = "") =>
             Values().TryGetValue(key, out string v) ? v : defaultValue;
 
         public static void SetInt(string key, int value) => Set(key, value.ToString(CultureInfo.InvariantCulture));
-        public static void SetFloat(string key, float value) => Set(key, value.ToString("R", CultureInfo.InvariantCulture));
         public static void SetString(string key, string value) => Set(key, value ?? "");
     }
 }

@@ -111,7 +111,7 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map, List<(Component, Component)> pairs)
         {
-            var go = new GameObject(source.name) { tag = source.tag };
+            var go = new GameObject(source.name);
             go.SetActiveRaw(source.activeSelf);
             map[source] = go;
             Transform from = source.transform, to = go.transform;
@@ -124,7 +124,6 @@ namespace UnityEngine
                 tr.anchoredPosition = fr.anchoredPosition;
                 tr.sizeDelta = fr.sizeDelta;
                 tr.offsetMax = fr.offsetMax;
-                tr.offsetMin = fr.offsetMin;
             }
             foreach (Component c in source.components)
             {

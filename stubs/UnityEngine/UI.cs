@@ -67,7 +67,6 @@ namespace UnityEngine.UI
 
     public class Selectable : UIBehaviour
     {
-        public bool interactable = true;
     }
 
     public class Button : Selectable
