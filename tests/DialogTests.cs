@@ -120,11 +120,9 @@ public class DialogTests : SceneTest
         Assert.True(MergeLayer._instance.rewardTip.activeSelf);
         Click("WatchGet");
         Assert.False(MergeLayer._instance.rewardTip.activeSelf);
-        Assert.True(Reward.gameObject.activeSelf);
-        Assert.False(OpenBoxDlg._instance.gameObject.activeSelf);
+        Assert.Equal(new[] { "RewardDlg" }, Driver.OpenDialogs().Select(d => d.name));
         Click("GetMoney");
-        Assert.False(Reward.gameObject.activeSelf);
-        Assert.False(ShowHongbaoDlg._instance.gameObject.activeSelf);
+        Assert.Empty(Driver.OpenDialogs());
         Assert.Equal(0, PlayerPrefs.GetInt("getReward", 0));
         Assert.Empty(SDKTool._instan.sent);
         Click("RewardBtn");

@@ -61,6 +61,7 @@ public class MergeTests : SceneTest
         Assert.Equal(5, Pieces("keyObj"));
         Driver.Wait(2);
         Assert.Equal(3, UserData._instance._keyNum);
+        ui.ShowDlg<OpenBoxDlg>();
         ui.CollectCoin(Start, ui.propEnd, 1, 2, 4);
         Assert.Equal(2, Pieces("propObj"));
         Driver.Wait(2);

@@ -2,7 +2,9 @@
 // first frame (UIMgr.Start has run and the splash shows). Tests run one at a time: the engine is static.
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -13,6 +15,17 @@ public abstract class SceneTest : IDisposable
 
     protected SceneTest()
     {
+        // A fresh start: no script's static still points at an object of an earlier scene.
+        foreach (Type type in typeof(UIMgr).Assembly.GetTypes())
+        {
+            for (Type t = type; t != null && !t.ContainsGenericParameters && t.Assembly == type.Assembly; t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                {
+                    if (typeof(Object).IsAssignableFrom(f.FieldType) && !f.IsInitOnly) f.SetValue(null, null);
+                }
+            }
+        }
         SceneBuilder.Build(prefs);
         Driver.Frame();
     }
