@@ -31,7 +31,7 @@ public static class Driver
         List<Button> found = Active<Button>(name).Where(b => b.enabled).ToList();
         if (found.Count == 0 || index >= found.Count) return false;
         Button button = index < 0 ? found[found.Count - 1] : found[index];
-        Run(() => button.onClick.Invoke());
+        Host.Call(() => button.onClick.Invoke());
         Frame();
         return true;
     }
@@ -40,7 +40,7 @@ public static class Driver
     {
         Toggle toggle = Active<Toggle>(name).LastOrDefault();
         if (toggle == null) return false;
-        Run(() => toggle.isOn = true);
+        Host.Call(() => toggle.isOn = true);
         Frame();
         return true;
     }
@@ -52,7 +52,7 @@ public static class Driver
     {
         Transform target = Active<Transform>(name).LastOrDefault();
         if (target == null) return false;
-        foreach (T handler in target.GetComponents<T>()) Run(() => send(handler));
+        foreach (T handler in target.GetComponents<T>()) Host.Call(() => send(handler));
         Frame();
         return true;
     }
@@ -67,18 +67,6 @@ public static class Driver
 
     /// <summary>Whether the next ads are watched to the end or closed early.</summary>
     public static void Ads(bool watch) => SDKTool._instan.closeAds = !watch;
-
-    /// <summary>The input system logs what a handler throws, as Unity's event system does.</summary>
-    static void Run(Action a)
-    {
-        try { a(); }
-        catch (Exception e)
-        {
-            while (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
-            Host.Exceptions.Add(e);
-            Debug.LogException(e);
-        }
-    }
 
     public static BaseLayer ShownLayer() =>
         (BaseLayer)typeof(UIMgr).GetField("_showLayer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(UIMgr.Instance);

@@ -101,7 +101,8 @@ namespace UnityEngine
             }
         }
 
-        internal static void Call(Action a) => Call(() => { a(); return null; });
+        /// <summary>Runs engine-called code, such as an input handler; an exception is logged and kept.</summary>
+        public static void Call(Action a) => Call(() => { a(); return null; });
 
         internal static void Report(Exception e)
         {
