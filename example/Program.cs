@@ -1,9 +1,11 @@
 // The start: builds the scene, runs the splash until loading hands over, then takes typed commands
 // (click NAME [N], toggle NAME, press NAME, release NAME, wait SECONDS, key NAME, ads watch|skip)
-// from the terminal or a piped file, printing after each what the screen shows.
+// from the terminal or a piped file, printing after each what the screen shows. When the input ends
+// the app closes (OnApplicationQuit), as the engine does.
 using System;
 using System.Globalization;
 using System.IO;
+using UnityEngine;
 
 public static class Program
 {
@@ -23,6 +25,8 @@ public static class Program
             if (!Run(words)) Console.WriteLine("? " + line.Trim());
             Console.Write(Driver.Describe());
         }
+        // The input has ended: the app closes, as the engine tells the scripts.
+        Host.Broadcast("OnApplicationQuit");
     }
 
     static bool Run(string[] w)

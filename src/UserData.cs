@@ -1,10 +1,12 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
-/// 玩家数据：金币、钥匙、经验等，以及 HUD 数字格式和登录日期检查。
+/// 玩家数据：金币、钥匙、经验等，以及 HUD 数字格式和登录日期检查。赚到的数值各存一个 PlayerPrefs key，
+/// 启动时读出，切到后台或退出时存入。
 /// </summary>
 public class UserData : MonoBehaviour
 {
@@ -58,6 +60,30 @@ public class UserData : MonoBehaviour
     private void Awake()
     {
         _instance = this;
+        CoinNum = double.Parse(PlayerPrefs.GetString("CoinNum", "0"), CultureInfo.InvariantCulture);
+        _keyNum = PlayerPrefs.GetInt("_keyNum", _keyNum);
+        _newStarNum = PlayerPrefs.GetInt("_newStarNum", _newStarNum);
+        MyLevel = PlayerPrefs.GetInt("MyLevel", MyLevel);
+        currentExp = PlayerPrefs.GetInt("currentExp", currentExp);
+    }
+
+    //切到后台时存档
+    private void OnApplicationPause(bool pause)
+    {
+        if (pause)
+        {
+            PlayerPrefs.SetString("CoinNum", CoinNum.ToString("R", CultureInfo.InvariantCulture));
+            PlayerPrefs.SetInt("_keyNum", _keyNum);
+            PlayerPrefs.SetInt("_newStarNum", _newStarNum);
+            PlayerPrefs.SetInt("MyLevel", MyLevel);
+            PlayerPrefs.SetInt("currentExp", currentExp);
+        }
+    }
+
+    //退出时存档
+    private void OnApplicationQuit()
+    {
+        OnApplicationPause(true);
     }
 
     /// <summary>

@@ -43,6 +43,46 @@ public class StartTests : SceneTest
     }
 
     [Fact]
+    public void Start_WhatIsEarnedIsKeptWhenTheAppClosesAndLoadedAtTheNextStart()
+    {
+        ToMerge();
+        Click("RewardBtn");
+        Click("GetReward");
+        Click("GetBtn");
+        Driver.Wait(2);
+        Click("CheckBtn");
+        Click("AdBtn1");
+        Driver.Wait(1);
+        Host.Broadcast("OnApplicationQuit");
+
+        SceneBuilder.Build(prefs);
+        Driver.Frame();
+        ToMerge();
+        Click("CheckBtn");
+        Assert.Equal("10", CheckLayer._instance.diaT.text);
+        Assert.True(AppData.Instance.isLockEndless);
+        Assert.False(CheckLayer._instance.AdBtn1.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void Start_SavedWhenPausedButNotWhenResumed()
+    {
+        foreach (bool pause in new[] { false, true })
+        {
+            AppData.Instance.MaxBallLv = 4;
+            AppData.Instance.pointStarList[3] = 2;
+            UserData user = UserData._instance;
+            (user.CoinNum, user._keyNum, user._newStarNum, user.MyLevel, user.currentExp) = (12.5, 2, 5, 3, 40);
+            Host.Broadcast("OnApplicationPause", pause);
+            SceneBuilder.Build(prefs);
+            user = UserData._instance;
+            Assert.Equal(pause ? new[] { 4, 2, 2, 5, 3, 40 } : new[] { 1, 0, 0, 0, 1, 0 },
+                new[] { AppData.Instance.MaxBallLv, AppData.Instance.pointStarList[3], user._keyNum, user._newStarNum, user.MyLevel, user.currentExp });
+            Assert.Equal(pause ? 12.5 : 0, user.CoinNum);
+        }
+    }
+
+    [Fact]
     public void Loading_CachesBundleAssetsByTypeAndNameAndHandsOverOnce()
     {
         ResourceManager rm = ResourceManager.Instance;

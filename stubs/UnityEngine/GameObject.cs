@@ -179,24 +179,24 @@ namespace UnityEngine
     {
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 
-        /// <summary>The message method of that name with no parameters, whatever its access, most derived first.</summary>
-        static MethodInfo Message(Type type, string name)
+        /// <summary>The message method of that name taking those arguments, whatever its access, most derived first.</summary>
+        static MethodInfo Message(Type type, string name, object[] args)
         {
             if (messages.TryGetValue((type, name), out MethodInfo found)) return found;
             for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
             {
-                found = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+                found = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.GetTypeArray(args), null);
                 if (found != null) break;
             }
             messages[(type, name)] = found;
             return found;
         }
 
-        internal void Send(string name)
+        internal void Send(string name, params object[] args)
         {
-            MethodInfo m = Message(GetType(), name);
+            MethodInfo m = Message(GetType(), name, args);
             if (m == null) return;
-            object result = Host.Call(() => m.Invoke(this, null));
+            object result = Host.Call(() => m.Invoke(this, args));
             if (result is IEnumerator routine && live) StartCoroutine(routine);
         }
 

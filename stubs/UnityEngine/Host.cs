@@ -66,6 +66,15 @@ namespace UnityEngine
             heldKeys.Clear();
         }
 
+        /// <summary>Sends a message to every live behaviour, as the engine does (OnApplicationQuit when the app closes).</summary>
+        public static void Broadcast(string message, params object[] args)
+        {
+            foreach (Behaviour b in behaviours.ToArray())
+            {
+                if (b is MonoBehaviour mb && mb.live) mb.Send(message, args);
+            }
+        }
+
         /// <summary>Drops the whole scene, coroutines, tweens and engine settings: a fresh start.</summary>
         public static void ClearScene()
         {
