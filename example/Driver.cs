@@ -25,10 +25,13 @@ public static class Driver
     static List<T> Active<T>(string name) where T : Component =>
         Host.Roots().SelectMany(r => r.GetComponentsInChildren<T>()).Where(c => c.name == name).ToList();
 
-    /// <summary>Presses the active, enabled button of that name: the topmost, or the index-th in scene order.</summary>
+    /// <summary>
+    /// Presses the active, enabled button of that name that no other active button covers (a button
+    /// drawn on it, as its child): the topmost, or the index-th in scene order.
+    /// </summary>
     public static bool Click(string name, int index = -1)
     {
-        List<Button> found = Active<Button>(name).Where(b => b.enabled).ToList();
+        List<Button> found = Active<Button>(name).Where(b => b.enabled && b.GetComponentsInChildren<Button>().Length == 1).ToList();
         if (found.Count == 0 || index >= found.Count) return false;
         Button button = index < 0 ? found[found.Count - 1] : found[index];
         Host.Call(() => button.onClick.Invoke());

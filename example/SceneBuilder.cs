@@ -53,9 +53,9 @@ public static class SceneBuilder
     static readonly Dictionary<Type, string[]> buttons = new Dictionary<Type, string[]>
     {
         [typeof(MergeLayer)] = new[] { "CheckBtn", "RewardBtn" },
-        [typeof(CheckLayer)] = new[] { "AdBtn1", "AdBtn2", "AdBtn3", "AdBtn4", "ReturnMergeBtn", "CheckPointBtn", "GoalGameBtn",
-            "EndlessGameBtn", "JumpGameBtn", "WarGameBtn", "StartShootBtn", "R_propBtn", "PeopleBtn", "TailBtn", "XinBtn",
-            "SkillAdBtn", "HongbaoBtn", "TipBtn" },
+        [typeof(CheckLayer)] = new[] { "EndlessGameBtn/AdBtn1", "GoalGameBtn/AdBtn2", "JumpGameBtn/AdBtn3", "WarGameBtn/AdBtn4",
+            "ReturnMergeBtn", "CheckPointBtn", "GoalGameBtn", "EndlessGameBtn", "JumpGameBtn", "WarGameBtn", "StartShootBtn", "R_propBtn",
+            "PeopleBtn", "TailBtn", "XinBtn", "SkillAdBtn", "HongbaoBtn", "TipBtn" },
         [typeof(PointLayer)] = new[] { "ReturnBtn" },
         [typeof(GoalRunLayer)] = new[] { "PauseBtn", "PauseUI/GoOnBtn", "PauseUI/ReturnBtn", "R_Btn", "GoalTeachUI/CloseTeachBtn" },
         [typeof(ResultLayer)] = new[] { "BtnList/GetBtn", "BtnList/DoubleGetBtn", "ReturnMainBtn", "AgainBtn" },
@@ -66,6 +66,14 @@ public static class SceneBuilder
         [typeof(OpenBoxDlg)] = new[] { "GetBtn" },
     };
 
+    /// <summary>Dialogs with no script of their own for the close button: it hides the dialog.</summary>
+    static readonly Dictionary<Type, Action> closers = new Dictionary<Type, Action>
+    {
+        [typeof(ExitDlg)] = () => UIMgr.Instance.HideDlg<ExitDlg>(),
+        [typeof(RankDlg)] = () => UIMgr.Instance.HideDlg<RankDlg>(),
+        [typeof(SkinDlg)] = () => UIMgr.Instance.HideDlg<SkinDlg>(),
+    };
+
     /// <summary>Widgets that sit inside a panel of their screen, so they show and hide with it: panel, then its widgets.</summary>
     static readonly Dictionary<Type, string[][]> panels = new Dictionary<Type, string[][]>
     {
@@ -74,7 +82,7 @@ public static class SceneBuilder
             new[] { "endlessGameUI", "sliderValue", "qiu", "endlessScore", "endlessMaxShow" },
             new[] { "goalGameUI", "T_slider", "Lose3", "Lose5" }, new[] { "Lose3", "_lose3List" }, new[] { "Lose5", "_lose5List" },
             new[] { "shootGameUI", "shootPraise" }, new[] { "shootPraise", "praises" }, new[] { "praiseAnima", "Praise" },
-            new[] { "jumpInfoObj", "jumpAllNumT", "jumpNumT" },
+            new[] { "jumpInfoObj", "jumpAllNumT", "jumpNumT", "jumpPoint", "jump_Slider" },
         },
         [typeof(ResultLayer)] = new[]
         {
@@ -86,6 +94,7 @@ public static class SceneBuilder
         [typeof(HongbaoDlg)] = new[] { new[] { "GetTip", "Money" } },
         [typeof(ShowHongbaoDlg)] = new[] { new[] { "Show2", "currentMoney", "allMoney" } },
         [typeof(OpenBoxDlg)] = new[] { new[] { "R_obj", "propNum" } },
+        [typeof(PeopleDlg)] = new[] { new[] { "PeopleInfo", "peopleParent" }, new[] { "AnimaInfo", "animaParent" } },
     };
 
     static readonly Type[] layers = { typeof(SplashLayer), typeof(MergeLayer), typeof(CheckLayer), typeof(PointLayer), typeof(MainLayer),
@@ -214,9 +223,11 @@ public static class SceneBuilder
                 break;
             case GoalRunLayer run:
                 run.PauseUI.SetActive(false);
-                // A tap on the finger guide starts the mode's countdown.
+                run.Mengban.gameObject.SetActive(false);
+                // A tap on the finger guide hides it and starts the mode's countdown.
                 run.Pinger.AddComponent<Button>().onClick.AddListener(() =>
                 {
+                    run.Pinger.SetActive(false);
                     if (GameInfo.Instance._gameMode == GameMode.Goal) run.StartGoal();
                     if (GameInfo.Instance._gameMode == GameMode.EndlessGame) run.StartEndless();
                     if (GameInfo.Instance._gameMode == GameMode.JumpGame) run.StartJump();
@@ -224,14 +235,22 @@ public static class SceneBuilder
                 break;
             case CheckLayer check:
                 check.hecheng_tank.gameObject.SetActive(false);
+                // Each locked mode's ad button sits on its mode button and covers it.
+                foreach ((Button ad, string mode) in new[] { (check.AdBtn1, "EndlessGameBtn"), (check.AdBtn2, "GoalGameBtn"),
+                    (check.AdBtn3, "JumpGameBtn"), (check.AdBtn4, "WarGameBtn") })
+                {
+                    ad.transform.SetParent(Child(mode, go.transform).transform, false);
+                }
                 break;
             case ResultLayer result:
                 result.GetBtn.transform.SetParent(result.BtnList.transform);
                 result.DoubleGetBtn.transform.SetParent(result.BtnList.transform);
                 break;
             case HongbaoDlg hongbao:
+                var tabs = go.AddComponent<ToggleGroup>();
                 foreach (Toggle toggle in hongbao.toggles)
                 {
+                    toggle.group = tabs;
                     toggle.gameObject.AddComponent<Image>();
                     toggle.onValueChanged.AddListener(on => hongbao.Toggle());
                 }
@@ -243,6 +262,10 @@ public static class SceneBuilder
         if (buttons.TryGetValue(type, out string[] paths))
         {
             foreach (string path in paths) Wire(screen, path);
+        }
+        if (closers.TryGetValue(type, out Action close))
+        {
+            Child("CloseBtn", go.transform).AddComponent<Button>().onClick.AddListener(() => close());
         }
         return go;
     }

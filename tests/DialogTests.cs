@@ -204,14 +204,16 @@ public class DialogTests : SceneTest
         Click("PeopleBtn");
         var dlg = Find<PeopleDlg>();
         Assert.Equal("1.23K", dlg.diamond.text);
-        Click("itemBtn", 8);
+        Click("AnimaBtn");
+        Click("itemBtn", 3);
         Driver.Wait(0.6f);
         Assert.Equal(1, AppData.Instance.animaLock[3]);
         Assert.Equal(3, AppData.Instance.animaIndex);
         Assert.True(dlg.showPeopleAnima.IsPlaying("People0Dance4"));
         Assert.Contains("313 舞蹈3广告解锁", SDKTool._instan.sent);
-        Click("itemBtn", 5);
+        Click("itemBtn", 0);
         Assert.Equal(0, AppData.Instance.animaIndex);
+        Click("PeopleBtn");
         Driver.Ads(false);
         Click("itemBtn", 2);
         Driver.Wait(0.6f);
@@ -233,8 +235,8 @@ public class DialogTests : SceneTest
         Assert.True(dlg.toggles[0].isOn);
         Assert.Same(dlg.open_S, dlg.toggles[0].GetComponent<Image>().sprite);
         Assert.Same(dlg.close_S, dlg.toggles[1].GetComponent<Image>().sprite);
-        dlg.toggles[0].isOn = false;
         Assert.True(Driver.Toggle("toggles1"));
+        Assert.False(dlg.toggles[0].isOn);
         Assert.Same(dlg.close_S, dlg.toggles[0].GetComponent<Image>().sprite);
         Assert.Same(dlg.open_S, dlg.toggles[1].GetComponent<Image>().sprite);
         Click("GetBtn");
@@ -356,7 +358,7 @@ public class DialogTests : SceneTest
         UIMgr.Instance.ShowDlg<RankDlg>();
         Assert.IsType<RankDlg>(Assert.Single(Driver.OpenDialogs()));
         Assert.True(UIMgr.Instance.IsShowDlg());
-        UIMgr.Instance.HideDlg<RankDlg>();
+        Click("CloseBtn");
         Assert.Empty(Driver.OpenDialogs());
         Assert.False(UIMgr.Instance.IsShowDlg());
     }

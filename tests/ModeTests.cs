@@ -87,6 +87,7 @@ public class ModeTests : SceneTest
         Click("ReturnBtn");
         Assert.IsType<CheckLayer>(Driver.ShownLayer());
 
+        Unlock("AdBtn2");
         Click("GoalGameBtn");
         Assert.IsType<PointLayer>(Driver.ShownLayer());
         Assert.Equal(GameMode.Goal, GameInfo.Instance._gameMode);
@@ -95,11 +96,13 @@ public class ModeTests : SceneTest
         Assert.Equal(1500, RenderSettings.fogEndDistance);
         Click("ReturnBtn");
 
+        Unlock("AdBtn3");
         Click("JumpGameBtn");
         Assert.Equal(GameMode.JumpGame, GameInfo.Instance._gameMode);
         Assert.Equal("左右弹球", PointLayer._instance.currentMode.text);
         Click("ReturnBtn");
 
+        Unlock("AdBtn1");
         Click("EndlessGameBtn");
         Assert.IsType<GoalRunLayer>(Driver.ShownLayer());
         Assert.Equal(GameMode.EndlessGame, GameInfo.Instance._gameMode);
@@ -114,6 +117,7 @@ public class ModeTests : SceneTest
         Assert.True(GoalRunLayer._instance.shootGameUI.activeSelf && GameInfo.Instance.shootScene.activeSelf);
 
         UIMgr.Instance.ShowLayer<CheckLayer>();
+        Unlock("AdBtn4");
         Click("WarGameBtn");
         Assert.IsType<MatchLayer>(Driver.ShownLayer());
         Assert.Equal(GameMode.WarMode, GameInfo.Instance._gameMode);
@@ -124,6 +128,9 @@ public class ModeTests : SceneTest
         Click("TailBtn");
         Click("HongbaoBtn");
         Assert.Equal(new[] { "PeopleDlg", "SkinDlg", "HongbaoDlg" }, Driver.OpenDialogs().Select(d => d.name));
+        UIMgr.Instance.HideDlg<HongbaoDlg>();
+        Click("CloseBtn");
+        Assert.Equal(new[] { "PeopleDlg" }, Driver.OpenDialogs().Select(d => d.name));
         Click("TipBtn");
         Assert.True(Check._HongbaoTipUI.activeSelf);
         Click("ReturnMergeBtn");
@@ -135,11 +142,13 @@ public class ModeTests : SceneTest
     {
         ToMerge();
         Click("CheckBtn");
+        Assert.False(Driver.Click("EndlessGameBtn"));
         Driver.Ads(false);
         Click("AdBtn1");
         Driver.Wait(1);
         Assert.False(App.isLockEndless);
         Assert.True(Check.AdBtn1.gameObject.activeSelf && Check.endlessSuo.gameObject.activeSelf);
+        Assert.False(Driver.Click("EndlessGameBtn"));
 
         Driver.Ads(true);
         Click("AdBtn1");
@@ -149,6 +158,9 @@ public class ModeTests : SceneTest
         Driver.Wait(0.6f);
         Assert.True(App.isLockEndless && Check.jiesuo1.activeSelf);
         Assert.False(Check.endlessSuo.gameObject.activeSelf);
+        Click("EndlessGameBtn");
+        Assert.IsType<GoalRunLayer>(Driver.ShownLayer());
+        UIMgr.Instance.ShowLayer<CheckLayer>();
         Click("AdBtn4");
         Driver.Wait(0.6f);
         Assert.True(App.isLockWar && !App.isLockGoal && !App.isLockJump);
@@ -191,6 +203,7 @@ public class ModeTests : SceneTest
     {
         ToMerge();
         Click("CheckBtn");
+        Unlock("AdBtn4");
         RoadPool._instance.warID = 4;
         Click("WarGameBtn");
         Assert.Equal("WarRoad1(Clone)", RoadPool._instance.createRoadList.Single().name);

@@ -8,23 +8,25 @@ public class RunResultTests : SceneTest
     static GoalRunLayer Run => GoalRunLayer._instance;
     static ResultLayer Res => (ResultLayer)Driver.ShownLayer();
     static G_EndlessPlayer Player => G_EndlessPlayer.Instance;
-    static void Enter(string modeBtn) { ToMerge(); Click("CheckBtn"); Click(modeBtn); }
+    static void Enter(string modeBtn, string adBtn) { ToMerge(); Click("CheckBtn"); Unlock(adBtn); Click(modeBtn); }
     static void Pass(int point, int boxes = 0) { GameInfo.Instance._gameMode = GameMode.Checkpoint; App.CurrentPoint = point; PlayerControl._instance.isPass = true; PlayerControl._instance.AllBox = boxes; }
     static void Result(float wait = 3) { UIMgr.Instance.ShowLayer<ResultLayer>(); Driver.Wait(wait); }
 
     [Fact]
     public void Job9_EndlessRunStartsAfterCountdownPausesAndReturns()
     {
-        Enter("EndlessGameBtn");
+        Enter("EndlessGameBtn", "AdBtn1");
         Assert.True(Run.endlessGameUI.activeSelf && !Run.goalGameUI.activeSelf && !Run.jumpInfo2.jumpInfoObj.activeSelf);
         Assert.Equal("0M", Run.endlessScore.text);
         Assert.Equal("0M", Run.endlessMaxShow.text);
         Assert.False(Run.sliderValue.gameObject.activeSelf);
+        Assert.False(Run.jumpPoint.gameObject.activeInHierarchy || Run.jump_Slider.gameObject.activeInHierarchy || Run.Mengban.gameObject.activeSelf);
         Assert.True(Run.Pinger.activeSelf);
         Click("PauseBtn");
         Assert.False(Run.PauseUI.activeSelf);
 
         Click("Pinger");
+        Assert.False(Driver.Click("Pinger"));
         Assert.True(Run.readyAnima.gameObject.activeSelf);
         Assert.False(GameInfo.Instance.isPlaying);
         Driver.Wait(0.6f);
@@ -54,7 +56,7 @@ public class RunResultTests : SceneTest
     public void Job9_EndlessRecordWrittenOnceWhenReached()
     {
         App.endlessMax = 30;
-        Enter("EndlessGameBtn");
+        Enter("EndlessGameBtn", "AdBtn1");
         Assert.Equal("30M", Run.endlessMaxShow.text);
         Assert.True(Run.sliderValue.gameObject.activeSelf);
         Click("Pinger");
@@ -75,7 +77,7 @@ public class RunResultTests : SceneTest
     [Fact]
     public void Job9_GoalAndJumpHudPerLevel()
     {
-        Enter("GoalGameBtn");
+        Enter("GoalGameBtn", "AdBtn2");
         UIMgr.Instance.ShowLayer<ResultLayer>();
         Click("AgainBtn");
         Assert.True(Run.Lose5.activeSelf && !Run.Lose3.activeSelf && Run.goalGameUI.activeSelf);
@@ -100,6 +102,7 @@ public class RunResultTests : SceneTest
         GameInfo.Instance.isPlaying = false;
         App.jumpCheckpointId = 2;
         UIMgr.Instance.ShowLayer<CheckLayer>();
+        Unlock("AdBtn3");
         Click("JumpGameBtn");
         UIMgr.Instance.ShowLayer<GoalRunLayer>();
         Assert.True(Run.jumpInfo2.jumpInfoObj.activeSelf && !Run.goalGameUI.activeSelf);
@@ -120,7 +123,7 @@ public class RunResultTests : SceneTest
     [Fact]
     public void Job9_ReadyAnimRevivesEachMode()
     {
-        Enter("EndlessGameBtn");
+        Enter("EndlessGameBtn", "AdBtn1");
         Player.death = true;
         Player.SwitchMove = false;
         Run.PlayReadyAnim();
@@ -149,7 +152,7 @@ public class RunResultTests : SceneTest
     public void Job9_SkillPaysWithAnAdOrSpendsACharge()
     {
         App.isPassEndlessTeach = true;
-        Enter("EndlessGameBtn");
+        Enter("EndlessGameBtn", "AdBtn1");
         Click("Pinger");
         Driver.Wait(0.6f);
         Assert.True(Run.r_Btn.activeSelf);

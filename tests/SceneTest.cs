@@ -37,6 +37,13 @@ public abstract class SceneTest : IDisposable
         Assert.IsType<MergeLayer>(Driver.ShownLayer());
     }
 
+    /// <summary>Opens a locked mode as a player does: its ad button, a watched ad, then the unlock clip.</summary>
+    protected static void Unlock(string adBtn)
+    {
+        Click(adBtn);
+        Driver.Wait(0.6f);
+    }
+
     /// <summary>Clicks a button that must be there.</summary>
     protected static void Click(string name, int index = -1) => Assert.True(Driver.Click(name, index), "no active button " + name);
 

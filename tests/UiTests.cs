@@ -123,6 +123,8 @@ public class UiTests : SceneTest
             ui.getSpeedText, ui._xinText, ui._diamondText, ui.openXin, ui.openDia }.Select(t => t.text));
         Driver.Key("Escape");
         Assert.Equal(new[] { "ExitDlg" }, Dialogs());
+        Click("CloseBtn");
+        Assert.Empty(Dialogs());
     }
 
     [Fact]
@@ -156,6 +158,8 @@ public class UiTests : SceneTest
         UIMgr.Instance.ShowLayer<CheckLayer>();
         Driver.Key("Escape");
         Assert.Equal(new[] { "ExitDlg" }, Dialogs());
+        Click("CloseBtn");
+        Assert.Empty(Dialogs());
     }
 
     [Fact]

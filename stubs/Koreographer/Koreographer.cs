@@ -20,11 +20,7 @@ namespace SonicBloom.Koreo
         public string EventID = "";
         [SerializeField] private List<KoreographyEvent> events = new List<KoreographyEvent>();
         public List<KoreographyEvent> GetAllEvents() => new List<KoreographyEvent>(events);
-        public bool AddEvent(KoreographyEvent evt)
-        {
-            events.Add(evt);
-            return true;
-        }
+        public void AddEvent(KoreographyEvent evt) => events.Add(evt);
     }
 
     public class Koreography : ScriptableObject
@@ -32,11 +28,7 @@ namespace SonicBloom.Koreo
         public int SampleRate = 44100;
         [SerializeField] private List<KoreographyTrack> tracks = new List<KoreographyTrack>();
         public KoreographyTrack GetTrackByID(string eventID) => tracks.Find(t => t.EventID == eventID);
-        public bool AddTrack(KoreographyTrack track)
-        {
-            tracks.Add(track);
-            return true;
-        }
+        public void AddTrack(KoreographyTrack track) => tracks.Add(track);
         internal List<KoreographyTrack> Tracks => tracks;
     }
 

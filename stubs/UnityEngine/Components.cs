@@ -35,7 +35,6 @@ namespace UnityEngine
 
         public bool IsPlaying(string name) => playing != null && playing.name == name;
         public bool isPlaying => playing != null;
-        public void Stop() => playing = null;
 
         internal override void EngineUpdate()
         {
@@ -52,9 +51,8 @@ namespace UnityEngine
 
     public sealed class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
+        private bool playing;
+        public void Play() => playing = true;
     }
 
     public sealed class Rigidbody : Component
@@ -63,7 +61,6 @@ namespace UnityEngine
         private bool sleeping;
         public void Sleep() { sleeping = true; velocity = Vector3.zero; }
         public void WakeUp() => sleeping = false;
-        public bool IsSleeping() => sleeping;
     }
 
     public sealed class Camera : Behaviour

@@ -46,9 +46,7 @@ namespace UnityEngine
         public static void Frame(float seconds)
         {
             frameCount++;
-            Time.unscaledDeltaTime = seconds;
             Time.deltaTime = seconds * Time.timeScale;
-            Time.time += Time.deltaTime;
             foreach (Behaviour b in behaviours.ToArray())
             {
                 if (b is MonoBehaviour mb && mb.live && !mb.started)
@@ -90,7 +88,6 @@ namespace UnityEngine
             CoroutineRunner.Clear();
             DG.Tweening.DOTween.KillAll();
             Time.timeScale = 1;
-            Time.time = 0;
             frameCount = 0;
             RenderSettings.Reset();
             Application.systemLanguage = Application.deviceLanguage;
@@ -171,8 +168,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
-        public static float time { get; internal set; }
         public static float timeScale { get; set; } = 1;
     }
 

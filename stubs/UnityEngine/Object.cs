@@ -43,10 +43,6 @@ namespace UnityEngine
             }
         }
 
-        public static void Destroy(Object obj, float t) => Destroy(obj);
-
-        public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null);
-
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
@@ -55,15 +51,6 @@ namespace UnityEngine
             GameObject clone = Cloner.Clone(source, parent);
             if (original is GameObject) return (T)(object)clone;
             return (T)(object)Cloner.LastMap[original];
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            T clone = Instantiate(original, null);
-            Transform t = clone is GameObject g ? g.transform : ((Component)(object)clone).transform;
-            t.position = position;
-            t.rotation = rotation;
-            return clone;
         }
     }
 

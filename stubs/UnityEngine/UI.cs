@@ -1,4 +1,4 @@
-// Stand-ins for UnityEngine.UI (Text, Image, Button, Toggle, Slider), UnityEngine.EventSystems
+// Stand-ins for UnityEngine.UI (Text, Image, Button, Toggle, ToggleGroup, Slider), UnityEngine.EventSystems
 // (UIBehaviour, the pointer interfaces, PointerEventData) and UnityEngine.Events (UnityEvent):
 // plain holders of what the widgets show; nothing is drawn.
 using System;
@@ -24,7 +24,6 @@ namespace UnityEngine.Events
     {
         [NonSerialized] private List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) => listeners.Add(call);
-        public void RemoveAllListeners() => listeners.Clear();
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in listeners.ToArray()) a(arg0); }
     }
 }
@@ -80,8 +79,9 @@ namespace UnityEngine.UI
         [Serializable] public class ToggleEvent : UnityEvent<bool> { }
         public ToggleEvent onValueChanged = new ToggleEvent();
         [SerializeField] private bool m_IsOn;
+        [SerializeField] private ToggleGroup m_Group;
 
-        /// <summary>A change tells onValueChanged.</summary>
+        /// <summary>A change tells onValueChanged; one turned on first turns the others of its group off.</summary>
         public bool isOn
         {
             get => m_IsOn;
@@ -89,9 +89,30 @@ namespace UnityEngine.UI
             {
                 if (m_IsOn == value) return;
                 m_IsOn = value;
+                if (value && m_Group != null)
+                {
+                    foreach (Toggle other in m_Group.toggles.ToArray()) if (other != this) other.isOn = false;
+                }
                 onValueChanged.Invoke(value);
             }
         }
+
+        public ToggleGroup group
+        {
+            get => m_Group;
+            set
+            {
+                m_Group?.toggles.Remove(this);
+                m_Group = value;
+                m_Group?.toggles.Add(this);
+            }
+        }
+    }
+
+    /// <summary>Toggles of which one at a time is on.</summary>
+    public class ToggleGroup : UIBehaviour
+    {
+        internal readonly List<Toggle> toggles = new List<Toggle>();
     }
 
     public class Slider : Selectable

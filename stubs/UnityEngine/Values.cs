@@ -118,7 +118,6 @@ namespace UnityEngine
         public const float PI = (float)Math.PI;
         public static float Pow(float f, float p) => (float)Math.Pow(f, p);
         public static int Max(int a, int b) => Math.Max(a, b);
-        public static float Max(float a, float b) => Math.Max(a, b);
         public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
     }
 
