@@ -1258,158 +1258,166 @@ public class ResultLayer : BaseLayer
 
                 btn.GetComponent<Button>().enabled = true;
 
-                if (GameInfo.Instance._gameMode == GameMode.Checkpoint)
+                StartLevel();
+                break;
+        }
+    }
+
+    /// <summary>
+    /// 开始当前模式的当前关卡：再来一次按钮和关卡界面的关卡格子都从这里开始。
+    /// </summary>
+    public static void StartLevel()
+    {
+        if (GameInfo.Instance._gameMode == GameMode.Checkpoint)
+        {
+            // The level is rebuilt from its config: linear fog 60–110, cleared pools and
+            // relive list, and one road piece per configured road name.
+            RenderSettings.fogMode = GameInfo.Instance._linear;
+            RenderSettings.fogStartDistance = 60f;
+            RenderSettings.fogEndDistance = 110f;
+
+            SoundManager.Instance.Play(Enums.SoundId.MusicPoint);
+
+            BoxPool._instance.DesObjAll();
+            RoadPool._instance.DesObjAll();
+            GameInfo.Instance.DesReliveList();
+            for (int i = 0; i < ConfigManager.Instance.roadNameConfig.GetRoadNameInfo(AppData.Instance.CurrentPoint).roadName.Count; i++)
+            {
+                RoadPool._instance.CreatePointRoad(i);
+                // endIndex follows the last created road after each piece, so it ends on
+                // the final piece.
+                RoadPool._instance.endIndex = RoadPool._instance.createRoadList.Count - 1;
+            }
+            GameInfo.Instance.HideAI();
+            GameInfo.Instance.HideGoal();
+            GameInfo.Instance.ShowPoint();
+            // The texture and fog colour use the current scene index before it advances.
+            // The index then cycles through 0–6, so the next run uses the next scene.
+            RoadPool._instance.NewRoadMat.mainTexture = RoadPool._instance.NewRoadTexture[AppData.Instance.SceneIndex];
+            RenderSettings.fogColor = RoadPool._instance.fogColorList[AppData.Instance.SceneIndex];
+            GameInfo.Instance.MainCamera.backgroundColor = RoadPool._instance.fogColorList[AppData.Instance.SceneIndex];
+            AppData.Instance.SceneIndex++;
+            if (AppData.Instance.SceneIndex >= 7)
+            {
+                AppData.Instance.SceneIndex = 0;
+            }
+            GameInfo.Instance.isPlaying = true;
+            UIMgr.Instance.ShowLayer<MainLayer>();
+        }
+        else if (GameInfo.Instance._gameMode == GameMode.Goal)
+        {
+            // This assignment repeats the mode already checked, so the goal run starts
+            // with the mode set explicitly.
+            GameInfo.Instance._gameMode = GameMode.Goal;
+
+            SoundManager.Instance.Play(Enums.SoundId.MusicMerge);
+            SoundManager.Instance.PauseBG();
+
+            GameInfo.Instance.HideAI();
+            GameInfo.Instance.HidePoint();
+            GameInfo.Instance.ShowGoal();
+            GameInfo.Instance.isPlaying = true;
+
+            GoalPool._instance.DesObjAll();
+            GoalControl._instance.Init();
+            RenderSettings.fogMode = GameInfo.Instance._linear;
+            // These base fog values are overwritten by the per-level switch below for ids
+            // 0–2. Other ids keep them.
+            RenderSettings.fogColor = new Color(176.0f / 255.0f, 186.0f / 255.0f, 200.0f / 255.0f, 1.0f);
+            RenderSettings.fogStartDistance = 20f;
+            RenderSettings.fogEndDistance = 1500f;
+
+            SDKTool._instan.UMStatistics(232 + AppData.Instance.GoalCurrentID * 4, "开始左右灌篮第" + (AppData.Instance.GoalCurrentID + 1) + "关");
+
+            //更换背景
+            GameInfo.Instance._goalBG.sprite = GameInfo.Instance._bgList[AppData.Instance.GoalCurrentID];
+
+            //关闭背景
+            for (int i = 0; i < GameInfo.Instance.bgObjList.Count; i++)
+            {
+                if (i == AppData.Instance.GoalCurrentID)
                 {
-                    // The retry rebuilds the same checkpoint level: linear fog 60–110, cleared
-                    // pools and relive list, and one road piece per configured road name.
-                    RenderSettings.fogMode = GameInfo.Instance._linear;
-                    RenderSettings.fogStartDistance = 60f;
-                    RenderSettings.fogEndDistance = 110f;
-
-                    SoundManager.Instance.Play(Enums.SoundId.MusicPoint);
-
-                    BoxPool._instance.DesObjAll();
-                    RoadPool._instance.DesObjAll();
-                    GameInfo.Instance.DesReliveList();
-                    for (int i = 0; i < ConfigManager.Instance.roadNameConfig.GetRoadNameInfo(AppData.Instance.CurrentPoint).roadName.Count; i++)
-                    {
-                        RoadPool._instance.CreatePointRoad(i);
-                        // endIndex follows the last created road after each piece, so it ends on
-                        // the final piece.
-                        RoadPool._instance.endIndex = RoadPool._instance.createRoadList.Count - 1;
-                    }
-                    GameInfo.Instance.HideAI();
-                    GameInfo.Instance.HideGoal();
-                    GameInfo.Instance.ShowPoint();
-                    // The texture and fog colour use the current scene index before it advances.
-                    // The index then cycles through 0–6, so the next run uses the next scene.
-                    RoadPool._instance.NewRoadMat.mainTexture = RoadPool._instance.NewRoadTexture[AppData.Instance.SceneIndex];
-                    RenderSettings.fogColor = RoadPool._instance.fogColorList[AppData.Instance.SceneIndex];
-                    GameInfo.Instance.MainCamera.backgroundColor = RoadPool._instance.fogColorList[AppData.Instance.SceneIndex];
-                    AppData.Instance.SceneIndex++;
-                    if (AppData.Instance.SceneIndex >= 7)
-                    {
-                        AppData.Instance.SceneIndex = 0;
-                    }
-                    UIMgr.Instance.ShowLayer<MainLayer>();
+                    GameInfo.Instance.bgObjList[i].SetActive(true);
                 }
-                else if (GameInfo.Instance._gameMode == GameMode.Goal)
+                else
                 {
-                    // This assignment repeats the mode already checked, so the goal run starts
-                    // with the mode set explicitly.
-                    GameInfo.Instance._gameMode = GameMode.Goal;
-
-                    SoundManager.Instance.Play(Enums.SoundId.MusicMerge);
-                    SoundManager.Instance.PauseBG();
-
-                    GameInfo.Instance.HideAI();
-                    GameInfo.Instance.HidePoint();
-                    GameInfo.Instance.ShowGoal();
-                    GameInfo.Instance.isPlaying = true;
-
-                    GoalPool._instance.DesObjAll();
-                    GoalControl._instance.Init();
+                    GameInfo.Instance.bgObjList[i].SetActive(false);
+                }
+            }
+            // Each of the first three goal levels has its own music and fog. Music and
+            // level ids run in reverse: level 0 uses track 3.
+            switch (AppData.Instance.GoalCurrentID)
+            {
+                case 0:
+                    SoundManager.Instance.Play(Enums.SoundId.MusicGoal_3);
                     RenderSettings.fogMode = GameInfo.Instance._linear;
-                    // These base fog values are overwritten by the per-level switch below for ids
-                    // 0–2. Other ids keep them.
                     RenderSettings.fogColor = new Color(176.0f / 255.0f, 186.0f / 255.0f, 200.0f / 255.0f, 1.0f);
                     RenderSettings.fogStartDistance = 20f;
                     RenderSettings.fogEndDistance = 1500f;
+                    break;
+                case 1:
+                    SoundManager.Instance.Play(Enums.SoundId.MusicGoal_2);
+                    RenderSettings.fogMode = GameInfo.Instance._linear;
+                    RenderSettings.fogColor = new Color(212f / 255.0f, 186.0f / 255.0f, 173.0f / 255.0f, 132.0f / 255.0f);
+                    RenderSettings.fogStartDistance = 20f;
+                    RenderSettings.fogEndDistance = 3000f;
+                    break;
+                case 2:
+                    SoundManager.Instance.Play(Enums.SoundId.MusicGoal_1);
+                    RenderSettings.fogMode = GameInfo.Instance._linear;
+                    RenderSettings.fogColor = new Color(183f / 255.0f, 212f / 255.0f, 173.0f / 255.0f, 1.0f);
+                    RenderSettings.fogStartDistance = 20f;
+                    RenderSettings.fogEndDistance = 1500f;
+                    break;
+                default:
+                    break;
+            }
 
-                    SDKTool._instan.UMStatistics(232 + AppData.Instance.GoalCurrentID * 4, "开始左右灌篮第" + (AppData.Instance.GoalCurrentID + 1) + "关");
+            SoundManager.Instance.PauseBG();
+            GoalControl._instance.GetNUm();
+            //播放谱面
+            Koreographer.Instance.ClearEventRegister();
+            //解除绑定
+            Koreographer.Instance.UnregisterForAllEvents(GoalControl._instance.musicPlayer);
+            Koreographer.Instance.RegisterForEvents("GoalPlayer" + AppData.Instance.GoalCurrentID.ToString(), GoalControl._instance.FireEventDebugLog);
+            // The song is loaded and then stopped at once, so the chart is ready without
+            // playing before the run layer opens.
+            GoalControl._instance.musicPlayer.LoadSong(GameInfo.Instance._koreographyList[AppData.Instance.GoalCurrentID], 0, true);
+            GoalControl._instance.musicPlayer.Stop();
+            UIMgr.Instance.ShowLayer<GoalRunLayer>();
+        }
+        else if (GameInfo.Instance._gameMode == GameMode.EndlessGame)
+        {
+            SDKTool._instan.UMStatistics(248, "开始左右滑球");
 
-                    //更换背景
-                    GameInfo.Instance._goalBG.sprite = GameInfo.Instance._bgList[AppData.Instance.GoalCurrentID];
+            GameInfo.Instance.HideAI();
+            GameInfo.Instance.HidePoint();
+            GameInfo.Instance.HideGoal();
+            SoundManager.Instance.PauseBG();
 
-                    //关闭背景
-                    for (int i = 0; i < GameInfo.Instance.bgObjList.Count; i++)
-                    {
-                        if (i == AppData.Instance.GoalCurrentID)
-                        {
-                            GameInfo.Instance.bgObjList[i].SetActive(true);
-                        }
-                        else
-                        {
-                            GameInfo.Instance.bgObjList[i].SetActive(false);
-                        }
-                    }
-                    // Each of the first three goal levels has its own music and fog. Music and
-                    // level ids run in reverse: level 0 uses track 3.
-                    switch (AppData.Instance.GoalCurrentID)
-                    {
-                        case 0:
-                            SoundManager.Instance.Play(Enums.SoundId.MusicGoal_3);
-                            RenderSettings.fogMode = GameInfo.Instance._linear;
-                            RenderSettings.fogColor = new Color(176.0f / 255.0f, 186.0f / 255.0f, 200.0f / 255.0f, 1.0f);
-                            RenderSettings.fogStartDistance = 20f;
-                            RenderSettings.fogEndDistance = 1500f;
-                            break;
-                        case 1:
-                            SoundManager.Instance.Play(Enums.SoundId.MusicGoal_2);
-                            RenderSettings.fogMode = GameInfo.Instance._linear;
-                            RenderSettings.fogColor = new Color(212f / 255.0f, 186.0f / 255.0f, 173.0f / 255.0f, 132.0f / 255.0f);
-                            RenderSettings.fogStartDistance = 20f;
-                            RenderSettings.fogEndDistance = 3000f;
-                            break;
-                        case 2:
-                            SoundManager.Instance.Play(Enums.SoundId.MusicGoal_1);
-                            RenderSettings.fogMode = GameInfo.Instance._linear;
-                            RenderSettings.fogColor = new Color(183f / 255.0f, 212f / 255.0f, 173.0f / 255.0f, 1.0f);
-                            RenderSettings.fogStartDistance = 20f;
-                            RenderSettings.fogEndDistance = 1500f;
-                            break;
-                        default:
-                            break;
-                    }
+            // Endless uses exponential-squared fog with density 0.023 and the colour at
+            // index 8, outside the 0–6 range of scene colours the checkpoint retry uses.
+            RenderSettings.fogMode = GameInfo.Instance._exponentialSquared;
+            RenderSettings.fogColor = RoadPool._instance.fogColorList[8];
+            RenderSettings.fogDensity = 0.023f;
 
-                    SoundManager.Instance.PauseBG();
-                    GoalControl._instance.GetNUm();
-                    //播放谱面
-                    Koreographer.Instance.ClearEventRegister();
-                    //解除绑定
-                    Koreographer.Instance.UnregisterForAllEvents(GoalControl._instance.musicPlayer);
-                    Koreographer.Instance.RegisterForEvents("GoalPlayer" + AppData.Instance.GoalCurrentID.ToString(), GoalControl._instance.FireEventDebugLog);
-                    // The song is loaded and then stopped at once, so the chart is ready without
-                    // playing before the run layer opens.
-                    GoalControl._instance.musicPlayer.LoadSong(GameInfo.Instance._koreographyList[AppData.Instance.GoalCurrentID], 0, true);
-                    GoalControl._instance.musicPlayer.Stop();
-                    UIMgr.Instance.ShowLayer<GoalRunLayer>();
-                }
-                else if (GameInfo.Instance._gameMode == GameMode.EndlessGame)
-                {
-                    SDKTool._instan.UMStatistics(248, "开始左右滑球");
+            GameInfo.Instance._gameMode = GameMode.EndlessGame;
+            GameInfo.Instance.EndlessPlayer();
+            UIMgr.Instance.ShowLayer<GoalRunLayer>();
+        }
+        else if (GameInfo.Instance._gameMode == GameMode.JumpGame)
+        {
+            GameInfo.Instance._gameMode = GameMode.JumpGame;
+            SoundManager.Instance.PauseBG();
+            GameInfo.Instance.ChangeBg();
+            GameInfo.Instance.HideEndless();
 
-                    GameInfo.Instance.HideAI();
-                    GameInfo.Instance.HidePoint();
-                    GameInfo.Instance.HideGoal();
-                    SoundManager.Instance.PauseBG();
+            // The start event uses the same 255 + id * 4 base as the star events, with no
+            // star offset.
+            SDKTool._instan.UMStatistics(255 + AppData.Instance.jumpCheckpointId * 4, "左右弹球开始第" + (AppData.Instance.jumpCheckpointId + 1).ToString() + "关");
 
-                    // Endless uses exponential-squared fog with density 0.023 and the colour at
-                    // index 8, outside the 0–6 range of scene colours the checkpoint retry uses.
-                    RenderSettings.fogMode = GameInfo.Instance._exponentialSquared;
-                    RenderSettings.fogColor = RoadPool._instance.fogColorList[8];
-                    RenderSettings.fogDensity = 0.023f;
-
-                    GameInfo.Instance._gameMode = GameMode.EndlessGame;
-                    GameInfo.Instance.EndlessPlayer();
-                    UIMgr.Instance.ShowLayer<GoalRunLayer>();
-                }
-                else if (GameInfo.Instance._gameMode == GameMode.JumpGame)
-                {
-                    GameInfo.Instance._gameMode = GameMode.JumpGame;
-                    SoundManager.Instance.PauseBG();
-                    GameInfo.Instance.ChangeBg();
-                    GameInfo.Instance.HideEndless();
-
-                    // The start event uses the same 255 + id * 4 base as the star events, with no
-                    // star offset.
-                    SDKTool._instan.UMStatistics(255 + AppData.Instance.jumpCheckpointId * 4, "左右弹球开始第" + (AppData.Instance.jumpCheckpointId + 1).ToString() + "关");
-
-                    GameInfo.Instance.ShowJumpGame();
-                    UIMgr.Instance.ShowLayer<GoalRunLayer>();
-                }
-
-                break;
+            GameInfo.Instance.ShowJumpGame();
+            UIMgr.Instance.ShowLayer<GoalRunLayer>();
         }
     }
 }

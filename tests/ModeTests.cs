@@ -310,6 +310,39 @@ public class ModeTests : SceneTest
     }
 
     [Fact]
+    public void Job8_ACellPressStartsItsLevel()
+    {
+        App.MaxPoint = 3;
+        App.GoalCurrentID = 2;
+        ToMerge();
+        Driver.Wait(1.2f);
+        Click("CheckBtn");
+        Click("CheckPointBtn");
+        Assert.False(Driver.Click("PointInfo(Clone)", 4));
+        Click("PointInfo(Clone)", 2);
+        Assert.IsType<MainLayer>(Driver.ShownLayer());
+        Assert.Equal(2, App.CurrentPoint);
+        Assert.Equal(new[] { "Road_2(Clone)", "Road_3(Clone)", "Road_4(Clone)" }, RoadPool._instance.createRoadList.Select(r => r.name));
+        Assert.True(GameInfo.Instance.pointScene.activeSelf && GameInfo.Instance.isPlaying);
+        UIMgr.Instance.ShowLayer<PointLayer>();
+        Click("teachInfo");
+        Assert.Equal(-1, App.CurrentPoint);
+        Assert.Equal(2, RoadPool._instance.createRoadList.Count);
+
+        UIMgr.Instance.ShowLayer<CheckLayer>();
+        Unlock("AdBtn2");
+        Click("GoalGameBtn");
+        Click("PointInfo(Clone)");
+        Assert.IsType<GoalRunLayer>(Driver.ShownLayer());
+        Assert.Equal(0, App.GoalCurrentID);
+        Assert.True(GoalRunLayer._instance.GoalTeachUI.activeSelf);
+        Click("CloseTeachBtn");
+        Click("Pinger");
+        Driver.Wait(4);
+        Assert.Equal(3, GoalPool._instance.createGoalItemList.Count(b => b._itemType == GoalItemType.GoalItem_Ball));
+    }
+
+    [Fact]
     public void Job8_TeachThenTrialPopupOnce()
     {
         ToMerge();
