@@ -1,6 +1,7 @@
 // The player's input and what the screen shows, for the start program and the tests: presses a
-// named button, turns a toggle on, puts the pointer down or up, holds a key for a frame, runs time in
-// frames of 1/30 s, and reads the layer shown, the open dialogs and their active texts.
+// named button, turns a toggle on, puts the pointer down or up, holds a key for a frame, reports a
+// contact between two objects, runs time in frames of 1/30 s, and reads the layer shown, the open
+// dialogs, their active texts and the objects of the world that can touch.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -60,6 +61,18 @@ public static class Driver
         return true;
     }
 
+    /// <summary>
+    /// The active object named a (the index-th in scene order, else the first) touches the active
+    /// object named b, as the physics engine would report it.
+    /// </summary>
+    public static bool Touch(string a, string b, int index = 0)
+    {
+        List<Transform> first = Active<Transform>(a), second = Active<Transform>(b);
+        if (index >= first.Count || second.Count == 0 || !Host.Touch(first[index].gameObject, second[0].gameObject)) return false;
+        Frame();
+        return true;
+    }
+
     public static bool Key(string name)
     {
         if (!Enum.TryParse(name, out KeyCode key)) return false;
@@ -95,6 +108,8 @@ public static class Driver
         List<BaseDlg> dialogs = OpenDialogs();
         sb.AppendLine("layer: " + (layer == null ? "(none)" : layer.name));
         sb.AppendLine("dialogs: " + (dialogs.Count == 0 ? "(none)" : string.Join(", ", dialogs.Select(d => d.name))));
+        List<string> world = Host.Roots().SelectMany(r => r.GetComponentsInChildren<Collider>()).Select(c => c.name).ToList();
+        sb.AppendLine("world: " + (world.Count == 0 ? "(none)" : string.Join(", ", world)));
         foreach (Component screen in new Component[] { layer }.Concat(dialogs).Where(s => s != null && s.gameObject.activeInHierarchy))
         {
             foreach (string text in Texts(screen)) sb.AppendLine("  " + text);

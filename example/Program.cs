@@ -1,7 +1,7 @@
 // The start: builds the scene, runs the splash until loading hands over, then takes typed commands
-// (click NAME [N], toggle NAME, press NAME, release NAME, wait SECONDS, key NAME, ads watch|skip)
-// from the terminal or a piped file, printing after each what the screen shows. When the input ends
-// the app closes (OnApplicationQuit), as the engine does.
+// (click NAME [N], toggle NAME, press NAME, release NAME, wait SECONDS, key NAME, touch A B [N],
+// ads watch|skip) from the terminal or a piped file, printing after each what the screen shows.
+// When the input ends the app closes (OnApplicationQuit), as the engine does.
 using System;
 using System.Globalization;
 using System.IO;
@@ -39,6 +39,7 @@ public static class Program
             case "press": return Driver.Press(arg);
             case "release": return Driver.Release(arg);
             case "key": return Driver.Key(arg);
+            case "touch": return w.Length > 2 && Driver.Touch(arg, w[2], w.Length > 3 && int.TryParse(w[3], out int k) ? k : 0);
             case "wait":
                 if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds)) return false;
                 Driver.Wait(seconds);

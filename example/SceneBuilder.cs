@@ -38,6 +38,7 @@ public static class SceneBuilder
         ["HongbaoDlg.anima"] = new[] { "hongbaoOutAnima", "hongbaoBackAnima" },
         ["ShowHongbaoDlg.anima"] = new[] { "hongbaoOutAnima", "hongbaoBackAnima" },
         ["GoalRunLayer.readyAnima"] = new[] { "readyAnima" }, ["GoalRunLayer.endlessR_Prop"] = new[] { "R_propAnima" },
+        ["GoalRunLayer.R_teachAnima"] = new[] { "R_teachAnima" },
         ["ResultLayer.LoadResultAnima"] = new[] { "LoadResultAnima" }, ["ResultLayer.winAnima"] = new[] { "winAnima" },
         ["ResultLayer.loseAnima"] = new[] { "failedAnima" }, ["ResultLayer.BoxAnima"] = new[] { "BoxBtnAnima", "BoxBtnAnima1" },
         ["PeopleDlg.showPeopleAnima"] = Enumerable.Range(1, 5).Select(i => "People0Dance" + i).ToArray(),
@@ -123,6 +124,13 @@ public static class SceneBuilder
             gameInfo._koreographyList = Enumerable.Range(0, 3).Select(Chart).ToList();
             foreach (GameObject root in new[] { gameInfo.AIScene, gameInfo.pointScene, gameInfo.goalScene, gameInfo.shootScene,
                 gameInfo.endlessScene, gameInfo.jumpScene }) root.SetActive(false);
+            // What each mode's objects touch (Host.Touch), under that mode's scene.
+            foreach ((GameObject root, string[] names) in new[] { (gameInfo.pointScene, new[] { "Box", "Obs", "Finish" }),
+                (gameInfo.endlessScene, new[] { "Obs", "Coin" }), (gameInfo.jumpScene, new[] { "Board", "Ground" }),
+                (gameInfo.goalScene, new[] { "Basket", "Ground" }), (gameInfo.shootScene, new[] { "Basket", "Ground" }) })
+            {
+                foreach (string name in names) Child(name, root.transform).AddComponent<Collider>();
+            }
 
             BuildWorld();
             BuildUI();
@@ -137,6 +145,7 @@ public static class SceneBuilder
         {
             GameObject item = Prefab(type.ToString());
             item.AddComponent<Rigidbody>();
+            item.AddComponent<Collider>();
             item.AddComponent<GoalItem>()._itemType = type;
             return item;
         }).ToList();
@@ -155,6 +164,10 @@ public static class SceneBuilder
             typeof(ShootPlayer), typeof(BoxPool) })
         {
             Fill(Child(t.Name, world.transform).AddComponent(t));
+        }
+        foreach (string player in new[] { "G_EndlessPlayer", "JumpBallInfo", "PlayerControl" })
+        {
+            world.transform.Find(player).gameObject.AddComponent<Collider>();
         }
         Fill(roads);
         var endless = world.GetComponentInChildren<G_EndlessPlayer>(true);

@@ -1,5 +1,5 @@
 // Stand-ins for UnityEngine's Animation (clips played for their length), ParticleSystem, Rigidbody,
-// Camera, AudioSource and the assets AnimationClip, AudioClip, Material, Texture, Texture2D, Sprite:
+// Collider (what Host.Touch reports a contact between), Camera, AudioSource and the assets AnimationClip, AudioClip, Material, Texture, Texture2D, Sprite:
 // plain holders of their values, with no rendering, physics or sound.
 using System.Collections.Generic;
 
@@ -62,6 +62,9 @@ namespace UnityEngine
         public void Sleep() { sleeping = true; velocity = Vector3.zero; }
         public void WakeUp() => sleeping = false;
     }
+
+    /// <summary>No physics engine: the host reports which colliders touch (Host.Touch).</summary>
+    public class Collider : Component { }
 
     public sealed class Camera : Behaviour
     {

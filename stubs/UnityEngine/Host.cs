@@ -73,6 +73,20 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// Object a touches object b, as the physics engine reports a contact: both get
+        /// OnTriggerEnter with the other's collider. An inactive object, or one with no collider,
+        /// takes no contact (false).
+        /// </summary>
+        public static bool Touch(GameObject a, GameObject b)
+        {
+            Collider ca = a.GetComponent<Collider>(), cb = b.GetComponent<Collider>();
+            if (ca == null || cb == null || !a.activeInHierarchy || !b.activeInHierarchy) return false;
+            foreach (MonoBehaviour mb in a.GetComponents<MonoBehaviour>()) mb.Send("OnTriggerEnter", cb);
+            foreach (MonoBehaviour mb in b.GetComponents<MonoBehaviour>()) mb.Send("OnTriggerEnter", ca);
+            return true;
+        }
+
         /// <summary>Drops the whole scene, coroutines, tweens and engine settings: a fresh start.</summary>
         public static void ClearScene()
         {
@@ -174,12 +188,16 @@ namespace UnityEngine
     public static class Input
     {
         public static bool GetKey(KeyCode key) => Host.heldKeys.Contains(key);
+
+        /// <summary>Button 0 is a tap on the screen: KeyCode.Mouse0 held this frame.</summary>
+        public static bool GetMouseButtonDown(int button) => button == 0 && Host.heldKeys.Contains(KeyCode.Mouse0);
     }
 
     public enum KeyCode
     {
         None = 0,
         Escape = 27,
+        Mouse0 = 323,
     }
 
     public static class Debug
