@@ -64,8 +64,8 @@ public class G_EndlessPlayer : MonoSingleton<G_EndlessPlayer>
 
     void Update()
     {
-        // 向前跑，得分为跑过的整米数
-        if (SwitchMove && !death)
+        // 游戏中向前跑，得分为跑过的整米数
+        if (SwitchMove && !death && GameInfo.Instance.isPlaying)
         {
             transform.position = transform.position + new Vector3(0, 0, playerSpeed * Time.deltaTime);
             score = (int)(transform.position.z - startPos.z);
@@ -83,6 +83,44 @@ public class G_EndlessPlayer : MonoSingleton<G_EndlessPlayer>
                 R_Effect.SetActive(false);
                 R_suduxian.SetActive(false);
                 R_camera.gameObject.SetActive(false);
+                GoalRunLayer._instance.Mengban.gameObject.SetActive(false);
+            }
+        }
+    }
+
+    /// <summary>
+    /// 游戏中：碰到金币收集；碰到障碍时大招中无视，没学过大招就停下来教大招，否则死亡（有爱心复活）
+    /// </summary>
+    void OnTriggerEnter(Collider other)
+    {
+        if (GameInfo.Instance._gameMode != GameMode.EndlessGame || !GameInfo.Instance.isPlaying || death)
+        {
+            return;
+        }
+        if (other.name == "Coin")
+        {
+            UserData._instance.getCoinNumOnce++;
+        }
+        else if (other.name == "Obs" && !_isR)
+        {
+            GoalRunLayer layer = GoalRunLayer._instance;
+            if (!AppData.Instance.isPassEndlessTeach)
+            {
+                SwitchMove = false;
+                layer.R_teachUI.SetActive(true);
+                layer.R_teachAnima.gameObject.SetActive(true);
+                layer.R_teachAnima.Play("R_teachAnima");
+                layer.r_Btn.SetActive(true);
+            }
+            else
+            {
+                death = true;
+                SwitchMove = false;
+                if (!GameInfo.Instance.Relive())
+                {
+                    layer.ShowPraise();
+                    GameInfo.Instance.GameOver();
+                }
             }
         }
     }

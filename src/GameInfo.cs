@@ -120,6 +120,28 @@ public class GameInfo : MonoSingleton<GameInfo>
         UserData._instance.endlessNewRecord = false;
     }
 
+    /// <summary>
+    /// 死亡或失败时复活：有爱心就花掉一颗，播放复活动画后继续这一局，返回 true；没有爱心返回 false
+    /// </summary>
+    public bool Relive()
+    {
+        if (AppData.Instance._xinNum < 1)
+        {
+            return false;
+        }
+        AppData.Instance._xinNum--;
+        GoalRunLayer._instance.xinNum.text = AppData.Instance._xinNum.ToString();
+        GoalRunLayer._instance.PlayReadyAnim();
+        return true;
+    }
+
+    //一局结束，显示结算界面
+    public void GameOver()
+    {
+        isPlaying = false;
+        UIMgr.Instance.ShowLayer<ResultLayer>();
+    }
+
     //随机更换灌篮背景
     public void ChangeBg()
     {

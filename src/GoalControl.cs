@@ -46,6 +46,8 @@ public class GoalControl : MonoBehaviour
     public int allNum;
     [Header("已经发出的球数")]
     public int ballIndex;
+    [Header("已经进篮或落地的球数")]
+    public int doneNum;
 
     void Awake()
     {
@@ -68,6 +70,7 @@ public class GoalControl : MonoBehaviour
         isPass = false;
         isToNext = false;
         ballIndex = 0;
+        doneNum = 0;
     }
 
     /// <summary>
@@ -87,5 +90,65 @@ public class GoalControl : MonoBehaviour
         GoalPool._instance.CreateOne(launchPoint.position, GoalItemType.GoalItem_Ball, ballIndex);
         ballIndex++;
         GoalRunLayer._instance.T_slider.fillAmount = (float)ballIndex / allNum;
+    }
+
+    /// <summary>
+    /// 篮球进篮得分，落地失误（显示一个失误标记），球都回收。失误标记用完就失败（有爱心复活），
+    /// 本关的球全部进篮或落地就过关
+    /// </summary>
+    public void BallTouch(GoalItem ball, string what)
+    {
+        if (GameInfo.Instance._gameMode != GameMode.Goal || !GameInfo.Instance.isPlaying)
+        {
+            return;
+        }
+        if (what == "Basket")
+        {
+            _score++;
+        }
+        else if (what == "Ground")
+        {
+            LoseNum++;
+            GoalRunLayer._instance._loseList[LoseNum - 1].SetActive(true);
+        }
+        else
+        {
+            return;
+        }
+        ball.restore();
+        doneNum++;
+        if (LoseNum >= GoalRunLayer._instance._loseList.Count)
+        {
+            isGame = false;
+            musicPlayer.Pause();
+            if (!GameInfo.Instance.Relive())
+            {
+                GameOver();
+            }
+        }
+        else if (doneNum >= allNum)
+        {
+            // 过关：不是最后一关就进入下一关，超过最高关时解锁
+            isPass = true;
+            if (AppData.Instance.GoalCurrentID < GameInfo.Instance._koreographyList.Count - 1)
+            {
+                AppData.Instance.GoalCurrentID++;
+                isToNext = true;
+                if (AppData.Instance.GoalCurrentID > AppData.Instance.GoalMaxID)
+                {
+                    AppData.Instance.GoalMaxID = AppData.Instance.GoalCurrentID;
+                    isUnlock = true;
+                }
+            }
+            GameOver();
+        }
+    }
+
+    //一局结束：停止音乐，显示结算
+    void GameOver()
+    {
+        isGame = false;
+        musicPlayer.Stop();
+        GameInfo.Instance.GameOver();
     }
 }

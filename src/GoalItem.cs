@@ -36,6 +36,19 @@ public class GoalItem : MonoBehaviour, Pool_Unit
         _parentList = (Pool_List)parentList;
     }
 
+    //碰撞：灌篮的篮球交给灌篮控制，投篮的篮球交给投手
+    void OnTriggerEnter(Collider other)
+    {
+        if (_itemType == GoalItemType.GoalItem_Ball)
+        {
+            GoalControl._instance.BallTouch(this, other.name);
+        }
+        else if (_itemType == GoalItemType.GoalItem_BSK)
+        {
+            ShootPlayer._instance.BallTouch(this, other.name);
+        }
+    }
+
     //回收：还回列表并隐藏
     public void restore()
     {

@@ -28,4 +28,35 @@ public class PlayerControl : MonoBehaviour
         isPass = false;
         isThreePoint = false;
     }
+
+    /// <summary>
+    /// 闯关中：碰到盒子收集，碰到终点过关（下一关成为当前关卡，超过最高关时解锁），碰到障碍失败
+    /// </summary>
+    void OnTriggerEnter(Collider other)
+    {
+        if (GameInfo.Instance._gameMode != GameMode.Checkpoint || !GameInfo.Instance.isPlaying)
+        {
+            return;
+        }
+        switch (other.name)
+        {
+            case "Box":
+                AllBox++;
+                break;
+            case "Finish":
+                isPass = true;
+                AppData.Instance.CurrentPoint++;
+                if (AppData.Instance.CurrentPoint > AppData.Instance.MaxPoint)
+                {
+                    AppData.Instance.MaxPoint = AppData.Instance.CurrentPoint;
+                    isUnlock = true;
+                }
+                GameInfo.Instance.GameOver();
+                break;
+            case "Obs":
+                isPass = false;
+                GameInfo.Instance.GameOver();
+                break;
+        }
+    }
 }

@@ -1411,6 +1411,7 @@ public class ResultLayer : BaseLayer
             SoundManager.Instance.PauseBG();
             GameInfo.Instance.ChangeBg();
             GameInfo.Instance.HideEndless();
+            JumpBallInfo._instance.Init();
 
             // The start event uses the same 255 + id * 4 base as the star events, with no
             // star offset.

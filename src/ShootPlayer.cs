@@ -24,4 +24,34 @@ public class ShootPlayer : MonoBehaviour
         transform.position = startPos;
         transform.rotation = startRot;
     }
+
+    void Update()
+    {
+        // 投篮模式游戏中，点一下屏幕投出一个篮球
+        if (GameInfo.Instance._gameMode == GameMode.Shoot && GameInfo.Instance.isPlaying && Input.GetMouseButtonDown(0))
+        {
+            GoalPool._instance.CreateOne(transform.position, GoalItemType.GoalItem_BSK, 0);
+        }
+    }
+
+    /// <summary>
+    /// 投出的篮球：进篮显示赞叹语，落地结束本局；球都回收
+    /// </summary>
+    public void BallTouch(GoalItem ball, string what)
+    {
+        if (GameInfo.Instance._gameMode != GameMode.Shoot || !GameInfo.Instance.isPlaying)
+        {
+            return;
+        }
+        if (what == "Basket")
+        {
+            ball.restore();
+            GoalRunLayer._instance.ShowShootPraise();
+        }
+        else if (what == "Ground")
+        {
+            ball.restore();
+            GameInfo.Instance.GameOver();
+        }
+    }
 }

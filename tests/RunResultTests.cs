@@ -50,6 +50,9 @@ public class RunResultTests : SceneTest
         Assert.IsType<MergeLayer>(Driver.ShownLayer());
         Assert.Equal(1, Time.timeScale);
         Assert.False(GameInfo.Instance.isPlaying);
+        Vector3 left = Player.transform.position;
+        Driver.Wait(1);
+        Assert.Equal(left, Player.transform.position);
     }
 
     [Fact]
