@@ -1,7 +1,7 @@
 // The player's input and what the screen shows, for the start program and the tests: presses a
 // named button, turns a toggle on, puts the pointer down or up, holds a key for a frame, reports a
 // contact between two objects, runs time in frames of 1/30 s, and reads the layer shown, the open
-// dialogs, their active texts and the objects of the world that can touch.
+// dialogs, their active texts and the world: the road pieces built and the objects that can touch.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -108,7 +108,8 @@ public static class Driver
         List<BaseDlg> dialogs = OpenDialogs();
         sb.AppendLine("layer: " + (layer == null ? "(none)" : layer.name));
         sb.AppendLine("dialogs: " + (dialogs.Count == 0 ? "(none)" : string.Join(", ", dialogs.Select(d => d.name))));
-        List<string> world = Host.Roots().SelectMany(r => r.GetComponentsInChildren<Collider>()).Select(c => c.name).ToList();
+        List<string> world = RoadPool._instance.createRoadList.Where(r => r.activeInHierarchy).Select(r => r.name)
+            .Concat(Host.Roots().SelectMany(r => r.GetComponentsInChildren<Collider>()).Select(c => c.name)).ToList();
         sb.AppendLine("world: " + (world.Count == 0 ? "(none)" : string.Join(", ", world)));
         foreach (Component screen in new Component[] { layer }.Concat(dialogs).Where(s => s != null && s.gameObject.activeInHierarchy))
         {

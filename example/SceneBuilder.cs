@@ -117,6 +117,9 @@ public static class SceneBuilder
             {
                 Fill(Child(t.Name, managers.transform).AddComponent(t));
             }
+            // The road pieces come with the first screen: their bundle is loaded synchronously.
+            var resources = managers.GetComponentInChildren<ResourceManager>(true);
+            ((List<string>)typeof(ResourceManager).GetField("syncLoadAssets", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(resources)).Add("roads");
             var userData = managers.GetComponentInChildren<UserData>(true);
             userData.ballInfoNames = Enumerable.Range(1, 30).Select(i => "球" + i).ToList();
             var gameInfo = managers.GetComponentInChildren<GameInfo>(true);

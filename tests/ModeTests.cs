@@ -315,7 +315,6 @@ public class ModeTests : SceneTest
         App.MaxPoint = 3;
         App.GoalCurrentID = 2;
         ToMerge();
-        Driver.Wait(1.2f);
         Click("CheckBtn");
         Click("CheckPointBtn");
         Assert.False(Driver.Click("PointInfo(Clone)", 4));

@@ -47,7 +47,6 @@ public class PlayTests : SceneTest
     {
         App.MaxPoint = 3;
         ToMerge();
-        Driver.Wait(1.2f);
         Click("CheckBtn");
         Click("CheckPointBtn");
         Click("PointInfo(Clone)", 3);

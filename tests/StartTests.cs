@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -89,8 +91,6 @@ public class StartTests : SceneTest
         Assert.True(rm.loadPercent < 1);
         Assert.Null(rm.GetResource<GameObject>("Road_0"));
         ToMerge();
-        Assert.Null(rm.GetResource<GameObject>("Road_0"));
-        Driver.Wait(1.2f);
         Assert.Equal("Road_0", rm.GetResource<GameObject>("Road_0").name);
         Assert.Equal("Road_5", rm.GetResource<GameObject>("Road_5").name);
         Assert.Null(rm.GetResource<Sprite>("Road_0"));
@@ -98,5 +98,16 @@ public class StartTests : SceneTest
         Click("CheckBtn");
         Driver.Wait(0.5f);
         Assert.IsType<CheckLayer>(Driver.ShownLayer());
+    }
+
+    [Fact]
+    public void Loading_BundlesNotLoadedSynchronouslyAreCachedAfterTheDelay()
+    {
+        ResourceManager rm = ResourceManager.Instance;
+        ((List<string>)typeof(ResourceManager).GetField("syncLoadAssets", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(rm)).Clear();
+        ToMerge();
+        Assert.Null(rm.GetResource<GameObject>("Road_0"));
+        Driver.Wait(1.2f);
+        Assert.Equal("Road_0", rm.GetResource<GameObject>("Road_0").name);
     }
 }
