@@ -1,6 +1,6 @@
 // The engine's part of the stand-in: the scene registry, the frame call the host makes, the
-// life-cycle messages and a way to clear the whole scene. Not a Unity type: only the host program
-// and the tests call it.
+// life-cycle and application messages, the contacts a physics engine would report, and a way to
+// clear the whole scene. Not a Unity type: only the host program and the tests call it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
