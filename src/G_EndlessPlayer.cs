@@ -118,7 +118,6 @@ public class G_EndlessPlayer : MonoSingleton<G_EndlessPlayer>
                 SwitchMove = false;
                 if (!GameInfo.Instance.Relive())
                 {
-                    layer.ShowPraise();
                     GameInfo.Instance.GameOver();
                 }
             }

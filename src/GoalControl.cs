@@ -93,8 +93,8 @@ public class GoalControl : MonoBehaviour
     }
 
     /// <summary>
-    /// 篮球进篮得分，落地失误（显示一个失误标记），球都回收。失误标记用完就失败（有爱心复活），
-    /// 本关的球全部进篮或落地就过关
+    /// 篮球进篮得分（显示赞叹），落地失误（显示一个失误标记），球都回收。失误标记用完就失败
+    /// （还有球要发时有爱心复活），本关的球全部进篮或落地就过关
     /// </summary>
     public void BallTouch(GoalItem ball, string what)
     {
@@ -105,6 +105,7 @@ public class GoalControl : MonoBehaviour
         if (what == "Basket")
         {
             _score++;
+            GoalRunLayer._instance.ShowPraise();
         }
         else if (what == "Ground")
         {
@@ -121,7 +122,7 @@ public class GoalControl : MonoBehaviour
         {
             isGame = false;
             musicPlayer.Pause();
-            if (!GameInfo.Instance.Relive())
+            if (doneNum >= allNum || !GameInfo.Instance.Relive())
             {
                 GameOver();
             }

@@ -250,7 +250,7 @@ public class GoalRunLayer : BaseLayer
     }
 
     /// <summary>
-    /// 滑球无尽模式结束时的赞叹动画
+    /// 灌篮模式进球时的赞叹动画
     /// </summary>
     public void ShowPraise()
     {
@@ -467,8 +467,9 @@ public class GoalRunLayer : BaseLayer
                 GoalControl._instance.musicPlayer.Play();
                 SoundManager.Instance.RecoveryBG();
 
-                // Reviving clears the misses and the perfect streak, so the player starts fresh.
+                // Reviving clears the misses, their markers and the perfect streak, so the player starts fresh.
                 GoalControl._instance.LoseNum = 0;
+                _loseList.ForEach(lose => lose.SetActive(false));
                 GoalControl._instance.isPerfect = false;
                 GoalControl._instance.perfectNum = 0;
             }

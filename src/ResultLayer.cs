@@ -1146,7 +1146,7 @@ public class ResultLayer : BaseLayer
 
                     if (GameInfo.Instance._gameMode == GameMode.Checkpoint || GameInfo.Instance._gameMode == GameMode.EndlessGame)
                     {
-                        if (Coin_Success.activeInHierarchy)
+                        if (Coin_Success.activeInHierarchy || GameInfo.Instance._gameMode == GameMode.EndlessGame)
                         {
                             // The doubled amount is computed from the values set when the screen
                             // opened.

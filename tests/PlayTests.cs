@@ -83,9 +83,10 @@ public class PlayTests : SceneTest
         Play(1);
         Assert.Equal(1, App.GoalCurrentID);
         Land("GoalItem_Ball(Clone)", "Ground");
-        Assert.True(Run._lose3List[0].activeSelf && !Run._lose3List[1].activeSelf);
+        Assert.True(Run._lose3List[0].activeSelf && !Run._lose3List[1].activeSelf && !Run.praiseAnima.activeSelf);
         Assert.Equal(1, GoalControl._instance.LoseNum);
         Land("GoalItem_Ball(Clone)", "Basket");
+        Assert.True(Run.praiseAnima.activeSelf);
         Land("GoalItem_Ball(Clone)", "Ground");
         Assert.IsType<GoalRunLayer>(Driver.ShownLayer());
         Land("GoalItem_Ball(Clone)", "Ground");
@@ -168,13 +169,13 @@ public class PlayTests : SceneTest
         Assert.False(Player._isR || Run.Mengban.gameObject.activeSelf);
         Touch("G_EndlessPlayer", "Obs");
         Assert.True(Player.death && !Player.SwitchMove);
-        Assert.True(Run.praiseAnima.activeSelf);
         Assert.Equal("金币+2", Res.endlessCoinNum.text);
         Assert.Equal("新记录", Res.text2.text);
         Assert.Equal(Player.score, App.endlessMax);
-        Click("GetBtn");
+        Driver.Wait(1);
+        Click("DoubleGetBtn");
         Driver.Wait(2);
-        Assert.Equal(2, UserData._instance.CoinNum, 6);
+        Assert.Equal(4, UserData._instance.CoinNum, 6);
     }
 
     [Fact]
@@ -204,11 +205,22 @@ public class PlayTests : SceneTest
         Unlock("AdBtn2");
         Click("GoalGameBtn");
         Play(1);
+        // the chart's last ball at the last marker fails the level, with no heart spent
+        Land("GoalItem_Ball(Clone)", "Basket");
+        for (int i = 0; i < 3; i++) Land("GoalItem_Ball(Clone)", "Ground");
+        Assert.True(Res.Failed.activeSelf);
+        Assert.Equal(2, App._xinNum);
+        Click("ReturnMainBtn");
+        Click("CheckBtn");
+        Click("GoalGameBtn");
+        Play(1);
         for (int i = 0; i < 3; i++) Land("GoalItem_Ball(Clone)", "Ground");
         Assert.False(GoalControl._instance.isGame || GoalControl._instance.musicPlayer.IsPlaying);
+        Assert.Equal(1, App._xinNum);
         Driver.Wait(0.6f);
         Assert.True(GoalControl._instance.isGame && GoalControl._instance.musicPlayer.IsPlaying);
         Assert.Equal(0, GoalControl._instance.LoseNum);
+        Assert.DoesNotContain(Run._lose3List, l => l.activeSelf);
         Land("GoalItem_Ball(Clone)", "Basket");
         Assert.True(GoalControl._instance.isPass);
 
