@@ -1,7 +1,8 @@
 // The start: builds the scene, runs the splash until loading hands over, then takes typed commands
 // (click NAME [N], toggle NAME, press NAME, release NAME, wait SECONDS, key NAME, touch A B [N],
 // ads watch|skip) from the terminal or a piped file, printing after each what the screen shows.
-// When the input ends the app closes (OnApplicationQuit), as the engine does.
+// When the input ends, or the scripts ask to quit (Application.Quit), the app closes
+// (OnApplicationQuit), as the engine does.
 using System;
 using System.Globalization;
 using System.IO;
@@ -17,7 +18,7 @@ public static class Program
         for (int i = 0; i < 300 && Driver.ShownLayer() is SplashLayer; i++) Driver.Frame();
         Console.Write(Driver.Describe());
         string line;
-        while ((line = Console.ReadLine()) != null)
+        while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
         {
             string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0) continue;
@@ -25,7 +26,7 @@ public static class Program
             if (!Run(words)) Console.WriteLine("? " + line.Trim());
             Console.Write(Driver.Describe());
         }
-        // The input has ended: the app closes, as the engine tells the scripts.
+        // The input has ended or the scripts asked to quit: the app closes, as the engine tells the scripts.
         Host.Broadcast("OnApplicationQuit");
     }
 

@@ -65,12 +65,12 @@ public static class SceneBuilder
         [typeof(HongbaoDlg)] = new[] { "CloseBtn", "GetBtn", "GetTip/YesBtn" },
         [typeof(ShowHongbaoDlg)] = new[] { "CloseBtn", "TipBtn", "Show1/OpenBtn", "Show2/GetBtn" },
         [typeof(OpenBoxDlg)] = new[] { "GetBtn" },
+        [typeof(ExitDlg)] = new[] { "ExitBtn", "CloseBtn" },
     };
 
     /// <summary>Dialogs with no script of their own for the close button: it hides the dialog.</summary>
     static readonly Dictionary<Type, Action> closers = new Dictionary<Type, Action>
     {
-        [typeof(ExitDlg)] = () => UIMgr.Instance.HideDlg<ExitDlg>(),
         [typeof(RankDlg)] = () => UIMgr.Instance.HideDlg<RankDlg>(),
         [typeof(SkinDlg)] = () => UIMgr.Instance.HideDlg<SkinDlg>(),
     };
@@ -208,6 +208,9 @@ public static class SceneBuilder
         {
             case PointLayer point:
                 point.pointInfo = Prefab("PointInfo", typeof(Button), typeof(PointInfo));
+                // A cell's stars sit inside normalStar, so a reward cell hides them with it.
+                var cell = point.pointInfo.GetComponent<PointInfo>();
+                foreach (GameObject star in cell.stars) star.transform.SetParent(cell.normalStar.transform, false);
                 break;
             case CheckLayer check:
                 check.skinInfo = Prefab("SkinInfo", typeof(SkinInfo));

@@ -241,6 +241,7 @@ public class ModeTests : SceneTest
         Assert.True(Open(49) && !Open(50) && Sprite(50) == 2 && Cell(50).coinReward.activeSelf && !Cell(50).point.gameObject.activeSelf);
         Assert.True(!Open(51) && Sprite(51) == 3 && Cell(51).stars.Count(s => s.activeSelf) == 0 && Cell(51).jiesuoAnima.gameObject.activeSelf);
         Assert.True(!Open(55) && Sprite(55) == 3 && !Open(60) && Sprite(60) == 3);
+        Assert.DoesNotContain(Cell(55).stars, s => s.activeInHierarchy);
 
         // a second show refreshes the same 100 cells; MaxPoint 12 opens with the one-time animation
         Click("ReturnBtn");

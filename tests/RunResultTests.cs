@@ -40,6 +40,7 @@ public class RunResultTests : SceneTest
         Click("PauseBtn");
         Assert.Equal(0, Time.timeScale);
         Assert.True(Run.PauseUI.activeSelf);
+        Assert.False(Driver.Touch("G_EndlessPlayer", "Obs"));
         Driver.Wait(1);
         Assert.Equal(score, Player.score);
         Click("GoOnBtn");

@@ -125,6 +125,10 @@ public class UiTests : SceneTest
         Assert.Equal(new[] { "ExitDlg" }, Dialogs());
         Click("CloseBtn");
         Assert.Empty(Dialogs());
+        Assert.False(Host.QuitRequested);
+        Driver.Key("Escape");
+        Click("ExitBtn");
+        Assert.True(Host.QuitRequested);
     }
 
     [Fact]

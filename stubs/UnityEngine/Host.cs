@@ -1,6 +1,7 @@
 // The engine's part of the stand-in: the scene registry, the frame call the host makes, the
-// life-cycle and application messages, the contacts a physics engine would report, and a way to
-// clear the whole scene. Not a Unity type: only the host program and the tests call it.
+// life-cycle and application messages, the contacts a physics engine would report, a request to
+// close the app, and a way to clear the whole scene. Not a Unity type: only the host program and the
+// tests call it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,6 +17,9 @@ namespace UnityEngine
         static int loading;
 
         public static int frameCount { get; private set; }
+
+        /// <summary>The scripts asked to close the app (Application.Quit): the host then closes it.</summary>
+        public static bool QuitRequested { get; internal set; }
 
         /// <summary>Every exception a message, coroutine, tween or callback threw, as Unity logs them.</summary>
         public static readonly List<Exception> Exceptions = new List<Exception>();
@@ -76,12 +80,12 @@ namespace UnityEngine
         /// <summary>
         /// Object a touches object b, as the physics engine reports a contact: both get
         /// OnTriggerEnter with the other's collider. An inactive object, or one with no collider,
-        /// takes no contact (false).
+        /// takes no contact (false), nor does any while time stands still (Time.timeScale 0).
         /// </summary>
         public static bool Touch(GameObject a, GameObject b)
         {
             Collider ca = a.GetComponent<Collider>(), cb = b.GetComponent<Collider>();
-            if (ca == null || cb == null || !a.activeInHierarchy || !b.activeInHierarchy) return false;
+            if (ca == null || cb == null || !a.activeInHierarchy || !b.activeInHierarchy || Time.timeScale == 0) return false;
             foreach (MonoBehaviour mb in a.GetComponents<MonoBehaviour>()) mb.Send("OnTriggerEnter", cb);
             foreach (MonoBehaviour mb in b.GetComponents<MonoBehaviour>()) mb.Send("OnTriggerEnter", ca);
             return true;
@@ -103,6 +107,7 @@ namespace UnityEngine
             DG.Tweening.DOTween.KillAll();
             Time.timeScale = 1;
             frameCount = 0;
+            QuitRequested = false;
             RenderSettings.Reset();
             Application.systemLanguage = Application.deviceLanguage;
             SystemInfo.deviceModel = Environment.MachineName;

@@ -168,6 +168,9 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Asks the host to close the app (Host.QuitRequested).</summary>
+        public static void Quit() => Host.QuitRequested = true;
+
         /// <summary>StreamingAssets beside the program.</summary>
         public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
     }
