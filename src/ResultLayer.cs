@@ -227,6 +227,7 @@ public class ResultLayer : BaseLayer
             Success.SetActive(true);
             // Shoot mode always pays a fixed 2 diamonds and shows the buttons at once.
             diaNum = 2;
+            diaNumT.text = "钻石+" + UserData._instance.SetNumGUI(diaNum);
 
         }
 
@@ -552,6 +553,8 @@ public class ResultLayer : BaseLayer
 
     void GaolResult()
     {
+        // The played level: the id before its advance, or the id itself on the last level.
+        int level = GoalControl._instance.isToNext ? AppData.Instance.GoalCurrentID - 1 : AppData.Instance.GoalCurrentID;
         if (GoalControl._instance.isPass)
         {
             if (AppData.Instance.hbCheck == "0")
@@ -580,8 +583,8 @@ public class ResultLayer : BaseLayer
             Failed.SetActive(false);
 
             Debug.LogError(AppData.Instance.GoalCurrentID);
-            currentPoint.text = "第" + (AppData.Instance.GoalCurrentID).ToString() + "关";
-            normalPoint.text = "第" + (AppData.Instance.GoalCurrentID).ToString() + "关";
+            currentPoint.text = "第" + (level + 1).ToString() + "关";
+            normalPoint.text = "第" + (level + 1).ToString() + "关";
         }
         else
         {
@@ -601,8 +604,8 @@ public class ResultLayer : BaseLayer
             }
             Success.SetActive(false);
             Failed.SetActive(true);
-            // On failure the label shows GoalCurrentID + 1, while on success it shows
-            // GoalCurrentID. The two branches read the id on different sides of its advance.
+            // On failure the label shows GoalCurrentID + 1, the level that was not passed, while on
+            // success it shows the played level.
             currentPoint.text = "第" + (AppData.Instance.GoalCurrentID + 1).ToString() + "关";
             normalPoint.text = "第" + (AppData.Instance.GoalCurrentID + 1).ToString() + "关";
         }
@@ -614,9 +617,9 @@ public class ResultLayer : BaseLayer
                 winAnima.Play("winAnima");
 
                 int all = GoalControl._instance._score;
-                int star3 = ConfigManager.Instance.starsInfoConfig.GetStarNumInfo(AppData.Instance.GoalCurrentID - 1).starNum_Goal[2];
-                int star2 = ConfigManager.Instance.starsInfoConfig.GetStarNumInfo(AppData.Instance.GoalCurrentID - 1).starNum_Goal[1];
-                int star1 = ConfigManager.Instance.starsInfoConfig.GetStarNumInfo(AppData.Instance.GoalCurrentID - 1).starNum_Goal[0];
+                int star3 = ConfigManager.Instance.starsInfoConfig.GetStarNumInfo(level).starNum_Goal[2];
+                int star2 = ConfigManager.Instance.starsInfoConfig.GetStarNumInfo(level).starNum_Goal[1];
+                int star1 = ConfigManager.Instance.starsInfoConfig.GetStarNumInfo(level).starNum_Goal[0];
                 CheckStar(all, star1, star2, star3);
                 Debug.LogError("???");
             }
@@ -705,9 +708,11 @@ public class ResultLayer : BaseLayer
 
                 int all = JumpBallInfo._instance._Allnum;
 
-                int star3 = ConfigManager.Instance.starsInfoConfig.GetStarNumInfo(AppData.Instance.jumpCheckpointId - 1).starNum_Jump[2];
-                int star2 = ConfigManager.Instance.starsInfoConfig.GetStarNumInfo(AppData.Instance.jumpCheckpointId - 1).starNum_Jump[1];
-                int star1 = ConfigManager.Instance.starsInfoConfig.GetStarNumInfo(AppData.Instance.jumpCheckpointId - 1).starNum_Jump[0];
+                // The played level, as for the goal mode.
+                int level = JumpBallInfo._instance.isToNext ? AppData.Instance.jumpCheckpointId - 1 : AppData.Instance.jumpCheckpointId;
+                int star3 = ConfigManager.Instance.starsInfoConfig.GetStarNumInfo(level).starNum_Jump[2];
+                int star2 = ConfigManager.Instance.starsInfoConfig.GetStarNumInfo(level).starNum_Jump[1];
+                int star1 = ConfigManager.Instance.starsInfoConfig.GetStarNumInfo(level).starNum_Jump[0];
 
                 CheckStar(all, star1, star2, star3);
             }
@@ -787,14 +792,16 @@ public class ResultLayer : BaseLayer
                 SDKTool._instan.UMStatistics(232 + AppData.Instance.GoalCurrentID * 4 + _stars, "左右灌篮第" + (AppData.Instance.GoalCurrentID + 1).ToString() + "关" + _stars.ToString() + "星通关");
                 Debug.LogError((232 + (AppData.Instance.GoalCurrentID - 1) * 4 + _stars) + "-------左右灌篮第" + (AppData.Instance.GoalCurrentID).ToString() + "关" + _stars.ToString() + "星通关");
             }
-            int newStars = _stars - AppData.Instance.goalStarList[AppData.Instance.GoalCurrentID - 1];
+            // The played level's slot: id − 1 after an advance, the id itself on the last level.
+            int level = GoalControl._instance.isToNext ? AppData.Instance.GoalCurrentID - 1 : AppData.Instance.GoalCurrentID;
+            int newStars = _stars - AppData.Instance.goalStarList[level];
             if (newStars <= 0)
             {
                 newStars = 0;
             }
             else
             {
-                AppData.Instance.goalStarList[AppData.Instance.GoalCurrentID - 1] += newStars;
+                AppData.Instance.goalStarList[level] += newStars;
             }
             StartCoroutine(ShowStar(newStars));
         }
@@ -980,9 +987,9 @@ public class ResultLayer : BaseLayer
         {
             case "GetBtn":
 
-                // The tapped button is disabled until the collect animation calls back, which
-                // blocks a second claim from repeated taps.
-                btn.GetComponent<Button>().enabled = false;
+                // Both reward buttons are disabled until the collect animation calls back, which
+                // blocks a second claim from repeated taps or from the double button.
+                GetBtn.enabled = DoubleGetBtn.enabled = false;
                 if (GameInfo.Instance._gameMode == GameMode.Checkpoint)
                 {
                     if (Coin_Success.activeInHierarchy)
@@ -1119,8 +1126,10 @@ public class ResultLayer : BaseLayer
                     SDKTool._instan.UMStatistics(304, "左右弹球翻倍领取");
                 }
 
-                // The reward is only paid in the success callback. The failure callback only
-                // re-enables the button, so a skipped or failed ad leaves the reward unclaimed.
+                // Both reward buttons are disabled while the ad runs. The reward is only paid in
+                // the success callback. The failure callback only re-enables the buttons, so a
+                // skipped or failed ad leaves the reward unclaimed.
+                GetBtn.enabled = DoubleGetBtn.enabled = false;
                 SDKTool._instan.ShowAd(AdType.Video.ToString(), "YOUR_DOUBLE_REWARD_VIDEO_AD_ID", () =>
                 {
 
@@ -1229,7 +1238,7 @@ public class ResultLayer : BaseLayer
                     }
                 }, () =>
                 {
-                    btn.GetComponent<Button>().enabled = true;
+                    GetBtn.enabled = btn.GetComponent<Button>().enabled = true;
                 });
 
                 break;

@@ -133,6 +133,9 @@ public class PlayTests : SceneTest
         for (int i = 0; i < 5; i++) Land("GoalItem_Ball(Clone)", "Basket");
         Assert.True(GoalControl._instance.isPass && !GoalControl._instance.isToNext && !GoalControl._instance.isUnlock);
         Assert.Equal((2, 2), (App.GoalCurrentID, App.GoalMaxID));
+        Assert.Equal("第3关", Res.normalPoint.text);
+        Driver.Wait(3);
+        Assert.Equal((0, 3), (App.goalStarList[1], App.goalStarList[2]));
 
         Click("ReturnMainBtn");
         Click("CheckBtn");
@@ -280,6 +283,7 @@ public class PlayTests : SceneTest
         Driver.Key("Mouse0");
         Assert.False(Driver.Touch("GoalItem_BSK(Clone)", "Ground"));
         Click("GetBtn");
+        Assert.False(Driver.Click("DoubleGetBtn"));
         Driver.Wait(2);
         Assert.Equal(2, App.DiamondNum, 6);
     }

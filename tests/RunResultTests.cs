@@ -289,7 +289,7 @@ public class RunResultTests : SceneTest
         App.GoalCurrentID = 2;
         Result(0.1f);
         Assert.Equal("钻石+2", Res.diaNumT.text);
-        Assert.Equal("第2关", Res.normalPoint.text);
+        Assert.Equal("第3关", Res.normalPoint.text);
     }
 
     [Fact]
