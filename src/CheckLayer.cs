@@ -300,8 +300,8 @@ public class CheckLayer : BaseLayer
     }
 
     /// <summary>
-    /// Stops any unlock callbacks still waiting on their animation, so none of them fire while the
-    /// layer is hidden.
+    /// Stops the unlock callbacks of OnShow still waiting on their animation, so none of them fire
+    /// while the layer is hidden; the next OnShow plays them again.
     /// </summary>
     void OnDisable()
     {
@@ -420,13 +420,14 @@ public class CheckLayer : BaseLayer
         {
             case "AdBtn1":
                 // Everything inside the callback runs only when the ad reports completion. The
-                // lock animation then plays and the unlock is saved when it ends.
+                // lock animation then plays and the unlock is saved when it ends; the listener
+                // runs on GameInfo, so leaving the layer meanwhile does not stop it.
                 SDKTool._instan.ShowAd(AdType.Video.ToString(), "AD_UNIT_ID_UNLOCK", () =>
                 {
                     AdBtn1.gameObject.SetActive(false);
                     endlessSuo.gameObject.SetActive(true);
                     endlessSuo.Play("mainJiesuo");
-                    StartCoroutine(MonoSingleton<GameInfo>.Instance.AnimListener(endlessSuo, "mainJiesuo", () =>
+                    MonoSingleton<GameInfo>.Instance.StartCoroutine(MonoSingleton<GameInfo>.Instance.AnimListener(endlessSuo, "mainJiesuo", () =>
                     {
                         MonoSingleton<SoundManager>.Instance.Play(Enums.SoundId.Jiesuo);
                         jiesuo1.SetActive(true);
@@ -443,7 +444,7 @@ public class CheckLayer : BaseLayer
                     AdBtn2.gameObject.SetActive(false);
                     goalSuo.gameObject.SetActive(true);
                     goalSuo.Play("mainJiesuo");
-                    StartCoroutine(MonoSingleton<GameInfo>.Instance.AnimListener(goalSuo, "mainJiesuo", () =>
+                    MonoSingleton<GameInfo>.Instance.StartCoroutine(MonoSingleton<GameInfo>.Instance.AnimListener(goalSuo, "mainJiesuo", () =>
                     {
                         MonoSingleton<SoundManager>.Instance.Play(Enums.SoundId.Jiesuo);
                         jiesuo2.SetActive(true);
@@ -459,7 +460,7 @@ public class CheckLayer : BaseLayer
                     AdBtn3.gameObject.SetActive(false);
                     jumpSuo.gameObject.SetActive(true);
                     jumpSuo.Play("mainJiesuo");
-                    StartCoroutine(MonoSingleton<GameInfo>.Instance.AnimListener(jumpSuo, "mainJiesuo", () =>
+                    MonoSingleton<GameInfo>.Instance.StartCoroutine(MonoSingleton<GameInfo>.Instance.AnimListener(jumpSuo, "mainJiesuo", () =>
                     {
                         MonoSingleton<SoundManager>.Instance.Play(Enums.SoundId.Jiesuo);
                         jiesuo3.SetActive(true);
@@ -475,7 +476,7 @@ public class CheckLayer : BaseLayer
                     AdBtn4.gameObject.SetActive(false);
                     warSuo.gameObject.SetActive(true);
                     warSuo.Play("mainJiesuo");
-                    StartCoroutine(MonoSingleton<GameInfo>.Instance.AnimListener(warSuo, "mainJiesuo", () =>
+                    MonoSingleton<GameInfo>.Instance.StartCoroutine(MonoSingleton<GameInfo>.Instance.AnimListener(warSuo, "mainJiesuo", () =>
                     {
                         MonoSingleton<SoundManager>.Instance.Play(Enums.SoundId.Jiesuo);
                         jiesuo4.SetActive(true);

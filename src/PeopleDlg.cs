@@ -168,18 +168,17 @@ public class PeopleDlg : BaseDlg
                 peopleitem.itemBtn.onClick.AddListener(() =>
                 {
                     // The button is disabled while the ad runs so repeated taps cannot request
-                    // several ads. It is re-enabled only in the success path after the unlock
-                    // animation. If the ad never calls back, the button stays disabled until the
-                    // refresh on the next show, which reassigns listeners but does not set
-                    // enabled.
+                    // several ads. It is re-enabled after the unlock animation, or at once when
+                    // the ad is closed or fails.
                     peopleitem.itemBtn.enabled = false;
                     SDKTool._instan.ShowAd(AdType.Video.ToString(), "YOUR_PEOPLE_VIDEO_AD_ID",
                         () =>
                         {
                             // The unlock state is written only after "LockImgAnim" finishes, when
-                            // the listener callback runs, not the moment the ad reward arrives.
+                            // the listener callback runs, not the moment the ad reward arrives. The
+                            // listener runs on GameInfo, so closing the dialog does not stop it.
                             peopleitem.jiesuoAnima.Play("LockImgAnim");
-                            StartCoroutine(MonoSingleton<GameInfo>.Instance.AnimListener(peopleitem.jiesuoAnima, "LockImgAnim", () =>
+                            MonoSingleton<GameInfo>.Instance.StartCoroutine(MonoSingleton<GameInfo>.Instance.AnimListener(peopleitem.jiesuoAnima, "LockImgAnim", () =>
                             {
                                 peopleitem.openEffect.SetActive(false);
                                 peopleitem.openEffect.SetActive(true);
@@ -209,7 +208,7 @@ public class PeopleDlg : BaseDlg
 
                                 RefreshPeopleInfo();
                             }));
-                        });
+                        }, () => peopleitem.itemBtn.enabled = true);
                 });
             }
             peopleList.Add(peopleitem);
@@ -284,7 +283,7 @@ public class PeopleDlg : BaseDlg
                         () =>
                         {
                             peopleitem.jiesuoAnima.Play("LockImgAnim");
-                            StartCoroutine(MonoSingleton<GameInfo>.Instance.AnimListener(peopleitem.jiesuoAnima, "LockImgAnim", () =>
+                            MonoSingleton<GameInfo>.Instance.StartCoroutine(MonoSingleton<GameInfo>.Instance.AnimListener(peopleitem.jiesuoAnima, "LockImgAnim", () =>
                             {
                                 peopleitem.openEffect.SetActive(false);
                                 peopleitem.openEffect.SetActive(true);
@@ -309,7 +308,7 @@ public class PeopleDlg : BaseDlg
 
                                 RefreshPeopleInfo();
                             }));
-                        });
+                        }, () => peopleitem.itemBtn.enabled = true);
                 });
             }
         }
@@ -388,7 +387,7 @@ public class PeopleDlg : BaseDlg
                         () =>
                         {
                             peopleitem.jiesuoAnima.Play("LockImgAnim");
-                            StartCoroutine(MonoSingleton<GameInfo>.Instance.AnimListener(peopleitem.jiesuoAnima, "LockImgAnim", () =>
+                            MonoSingleton<GameInfo>.Instance.StartCoroutine(MonoSingleton<GameInfo>.Instance.AnimListener(peopleitem.jiesuoAnima, "LockImgAnim", () =>
                             {
                                 peopleitem.openEffect.SetActive(false);
                                 peopleitem.openEffect.SetActive(true);
@@ -415,7 +414,7 @@ public class PeopleDlg : BaseDlg
 
                                 RefreshAnimaInfo();
                             }));
-                        });
+                        }, () => peopleitem.itemBtn.enabled = true);
                 });
             }
             animaList.Add(peopleitem);
@@ -490,7 +489,7 @@ public class PeopleDlg : BaseDlg
                         () =>
                         {
                             peopleitem.jiesuoAnima.Play("LockImgAnim");
-                            StartCoroutine(MonoSingleton<GameInfo>.Instance.AnimListener(peopleitem.jiesuoAnima, "LockImgAnim", () =>
+                            MonoSingleton<GameInfo>.Instance.StartCoroutine(MonoSingleton<GameInfo>.Instance.AnimListener(peopleitem.jiesuoAnima, "LockImgAnim", () =>
                             {
                                 peopleitem.openEffect.SetActive(false);
                                 peopleitem.openEffect.SetActive(true);
@@ -514,7 +513,7 @@ public class PeopleDlg : BaseDlg
 
                                 RefreshAnimaInfo();
                             }));
-                        });
+                        }, () => peopleitem.itemBtn.enabled = true);
                 });
             }
         }

@@ -219,8 +219,15 @@ public class DialogTests : SceneTest
         Driver.Wait(0.6f);
         Assert.Equal(0, AppData.Instance.peopleLock[2]);
         Assert.True(dlg.peopleList[2].islock.activeSelf);
-        Assert.False(dlg.peopleList[2].itemBtn.enabled);
+        Assert.True(dlg.peopleList[2].itemBtn.enabled);
         Assert.Equal(0, AppData.Instance.peopleIndex);
+        Click("AnimaBtn");
+        Click("itemBtn", 1);
+        Assert.True(dlg.animaList[1].islock.activeSelf && dlg.animaList[1].itemBtn.enabled);
+        Driver.Ads(true);
+        Click("itemBtn", 1);
+        Driver.Wait(0.6f);
+        Assert.Equal(1, AppData.Instance.animaLock[1]);
     }
 
     [Fact]
