@@ -1,5 +1,5 @@
 // The player's input and what the screen shows, for the start program and the tests: presses a
-// named button, turns a toggle on, puts the pointer down or up, holds a key for a frame, reports a
+// named button, turns a toggle on, puts the pointer down or up, presses a key for a frame, reports a
 // contact between two objects, runs time in frames of 1/30 s, and reads the layer shown, the open
 // dialogs, their active texts and the world: the road pieces built and the objects that can touch.
 using System;
@@ -73,10 +73,12 @@ public static class Driver
         return true;
     }
 
+    /// <summary>A press of that key: held for a frame, then let go for a frame.</summary>
     public static bool Key(string name)
     {
         if (!Enum.TryParse(name, out KeyCode key)) return false;
         Host.HoldKey(key);
+        Frame();
         Frame();
         return true;
     }

@@ -150,9 +150,9 @@ public class UIMgr : MonoSingleton<UIMgr>
         openXin.text = UserData._instance.SetNumGUI(UserData._instance._xinNum);
         openDia.text = UserData._instance.SetNumGUI(UserData._instance.DiamondNum);
 
-        // GetKey stays true for every frame the key is held, so the exit dialog is requested once
-        // per such frame. The splash, run and goal-run layers ignore the key.
-        if (Input.GetKey(KeyCode.Escape))
+        // GetKeyDown is true only on the frame the key goes down, so a held key requests the exit
+        // dialog once. The splash, run and goal-run layers ignore the key.
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             if (!IsShowLayer(SplashLayer._instance) && !IsShowLayer(RunLayer._instance) && !IsShowLayer(GoalRunLayer._instance))
             {
@@ -386,7 +386,7 @@ public class UIMgr : MonoSingleton<UIMgr>
             _layers[typeof(T)].OnHide();
             if (isDestroy)
             {
-                Destroy(_layers[typeof(T)]);
+                Destroy(_layers[typeof(T)].gameObject);
                 _layers.Remove(typeof(T));
             }
         }

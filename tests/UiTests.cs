@@ -126,7 +126,13 @@ public class UiTests : SceneTest
         Click("CloseBtn");
         Assert.Empty(Dialogs());
         Assert.False(Host.QuitRequested);
-        Driver.Key("Escape");
+        var open = (System.Collections.IList)typeof(UIMgr).GetField("_showDlgs", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ui);
+        for (int i = 0; i < 3; i++)
+        {
+            Host.HoldKey(KeyCode.Escape);
+            Driver.Frame();
+        }
+        Assert.Single(open);
         Click("ExitBtn");
         Assert.True(Host.QuitRequested);
     }

@@ -14,6 +14,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Behaviour> behaviours = new List<Behaviour>();
         internal static readonly HashSet<KeyCode> heldKeys = new HashSet<KeyCode>();
+        internal static readonly HashSet<KeyCode> lastKeys = new HashSet<KeyCode>();
         static int loading;
 
         public static int frameCount { get; private set; }
@@ -43,7 +44,7 @@ namespace UnityEngine
         /// <summary>The scene's root objects, in the order they were made.</summary>
         public static GameObject[] Roots() => objects.Where(go => go.transform.parent == null && go.inScene).ToArray();
 
-        /// <summary>Holds a key for the next frame (Input.GetKey).</summary>
+        /// <summary>Holds a key for the next frame (Input.GetKeyDown on the first frame of a hold).</summary>
         public static void HoldKey(KeyCode key) => heldKeys.Add(key);
 
         /// <summary>One frame of that many seconds: Start, Update, coroutines, then tweens.</summary>
@@ -65,6 +66,8 @@ namespace UnityEngine
             }
             CoroutineRunner.Step();
             DG.Tweening.DOTween.Step(Time.deltaTime);
+            lastKeys.Clear();
+            lastKeys.UnionWith(heldKeys);
             heldKeys.Clear();
         }
 
@@ -102,6 +105,7 @@ namespace UnityEngine
             objects.Clear();
             behaviours.Clear();
             heldKeys.Clear();
+            lastKeys.Clear();
             Exceptions.Clear();
             CoroutineRunner.Clear();
             DG.Tweening.DOTween.KillAll();
@@ -192,7 +196,8 @@ namespace UnityEngine
 
     public static class Input
     {
-        public static bool GetKey(KeyCode key) => Host.heldKeys.Contains(key);
+        /// <summary>The key is held this frame and was not the frame before.</summary>
+        public static bool GetKeyDown(KeyCode key) => Host.heldKeys.Contains(key) && !Host.lastKeys.Contains(key);
 
         /// <summary>Button 0 is a tap on the screen: KeyCode.Mouse0 held this frame.</summary>
         public static bool GetMouseButtonDown(int button) => button == 0 && Host.heldKeys.Contains(KeyCode.Mouse0);
