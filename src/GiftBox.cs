@@ -70,7 +70,6 @@ public class GiftBox : MonoBehaviour {
                     isScale = false;
                     getTimer = 0;
                     this.gameObject.SetActive(false);
-                    Destroy(this);
                 });
             }
 
@@ -108,7 +107,6 @@ public class GiftBox : MonoBehaviour {
                 isScale = false;
                 getTimer = 0;
                 this.gameObject.SetActive(false);
-                Destroy(this);
             });
         }
     }

@@ -294,9 +294,8 @@ public class GoalRunLayer : BaseLayer
                     UserData._instance.endlessNewRecord = true;
                 }
             }
-            // The record check is inside the null test but this division is not, so it assumes
-            // G_EndlessPlayer.Instance exists whenever a record is above zero.
-            if (AppData.Instance.endlessMax > 0)
+            // The bar needs a record above zero and the endless player to read the score from.
+            if (AppData.Instance.endlessMax > 0 && G_EndlessPlayer.Instance != null)
             {
                 // Example: a score of 30 against a record of 120 gives 0.25. The bar hides once
                 // the score reaches the record.

@@ -207,15 +207,15 @@ public class ResourceManager : MonoSingleton<ResourceManager>
         {
             Texture2D tex2d = www.texture;
             Sprite sprite = Sprite.Create(tex2d, new Rect(0, 0, tex2d.width, tex2d.height), Vector2.zero);
-            // A sprite is cached only when a callback was given.
+            // A sprite is cached whether or not a callback was given.
+            if (!resourceDic.ContainsKey(typeof(Sprite)))
+            {
+                resourceDic.Add(typeof(Sprite), new Dictionary<string, object>());
+            }
+            resourceDic[typeof(Sprite)][url] = sprite;
+            //图片加载完之后需要执行的回调
             if (callback != null)
             {
-                if (!resourceDic.ContainsKey(typeof(Sprite)))
-                {
-                    resourceDic.Add(typeof(Sprite), new Dictionary<string, object>());
-                }
-                resourceDic[typeof(Sprite)][url] = sprite;
-                //图片加载完之后需要执行的回调
                 callback(sprite);
             }
         }
@@ -223,7 +223,10 @@ public class ResourceManager : MonoSingleton<ResourceManager>
         {
             // On an error the callback receives null, and nothing is cached, so a later call tries
             // the download again.
-            callback(null);
+            if (callback != null)
+            {
+                callback(null);
+            }
         }
     }
 

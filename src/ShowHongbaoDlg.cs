@@ -63,7 +63,7 @@ public class ShowHongbaoDlg : BaseDlg
 
             c_money = AppData.Instance.rewardMoney;
             AppData.Instance.CumulativeMoney += c_money;
-            AppData.Instance.AllMoney += c_money;
+            AppData.Instance.AllMoney = Math.Round(AppData.Instance.AllMoney + c_money, 2);
 
             currentMoney.text = c_money.ToString();
             allMoney.text = AppData.Instance.AllMoney.ToString() + "元";
@@ -178,7 +178,7 @@ public class ShowHongbaoDlg : BaseDlg
         }
 
         Debug.LogError("获得金额---" + c_money);
-        AppData.Instance.AllMoney += c_money;
+        AppData.Instance.AllMoney = Math.Round(AppData.Instance.AllMoney + c_money, 2);
 
         // A reward of exactly 1 shows as "1.0"; ToString alone would give "1".
         currentMoney.text = c_money == 1 ? "1.0" : c_money.ToString();

@@ -114,6 +114,9 @@ public class MergeTests : SceneTest
         Assert.False(box.gameObject.activeSelf);
         Driver.Wait(5);
         Assert.Single(Balls);
+        box.gameObject.SetActive(true);
+        Driver.Wait(5.2f);
+        Assert.Equal(2, Balls.Length);
     }
 
     [Fact]

@@ -245,7 +245,7 @@ public class UiTests : SceneTest
     }
 
     [Fact]
-    public void RemotePicture_NothingCachedOnErrorOrWithoutCallback()
+    public void RemotePicture_NothingCachedOnErrorAndAPrefetchIsCached()
     {
         var got = new List<Sprite>();
         ResourceManager.Instance.LoadSprite(missing, got.Add);
@@ -260,8 +260,6 @@ public class UiTests : SceneTest
         ResourceManager.Instance.LoadSprite(png, null);
         Driver.Wait(0.1f);
         ResourceManager.Instance.LoadSprite(png, got.Add);
-        Assert.Equal(2, got.Count);
-        Driver.Wait(0.1f);
         Assert.Equal(3, got.Count);
         File.Delete(png);
     }
