@@ -50,23 +50,23 @@ public class GiftBox : MonoBehaviour {
             eItem.GetComponent<ParticleSystem>().Play();
             isCreate = true;
             GameObject ball= Instantiate(MergeLayer._instance.ball, transform.parent);
-            DragOnPic cmpt_cm= ball.GetComponent<DragOnPic>();
+            DragOnPic ballPic= ball.GetComponent<DragOnPic>();
             ball.transform.localPosition = Vector3.zero;
             // Integer division: a top level of 7 gives 3, and a top level of 1 gives 0, so it is
             // raised to 1.
-            cmpt_cm.id = AppData.Instance.MaxBallLv / 2==0?1 : AppData.Instance.MaxBallLv / 2;
-            cmpt_cm.Refresh();
+            ballPic.id = AppData.Instance.MaxBallLv / 2==0?1 : AppData.Instance.MaxBallLv / 2;
+            ballPic.Refresh();
             // Records the new ball's level in the save slot for this box's index.
-            AppData.Instance.ballLv[_index] = cmpt_cm.id;
+            AppData.Instance.ballLv[_index] = ballPic.id;
             if (!isScale)
             {
                 isScale = true;
-                Sequence iSeq_Li2 = DOTween.Sequence();
-                iSeq_Li2.Append(cmpt_cm.transform.DOScale(1.5f, 0.2f));
-                iSeq_Li2.Append(cmpt_cm.transform.DOScale(1f, 0.2f));
+                Sequence popSeq = DOTween.Sequence();
+                popSeq.Append(ballPic.transform.DOScale(1.5f, 0.2f));
+                popSeq.Append(ballPic.transform.DOScale(1f, 0.2f));
                 // Runs after both 0.2 s scale steps, so the box hides only once the pop has
                 // played.
-                iSeq_Li2.AppendCallback(() => {
+                popSeq.AppendCallback(() => {
                     isScale = false;
                     getTimer = 0;
                     this.gameObject.SetActive(false);
@@ -92,18 +92,18 @@ public class GiftBox : MonoBehaviour {
         eItem.GetComponent<ParticleSystem>().Play();
         isCreate = true;
         GameObject ball = Instantiate(MergeLayer._instance.ball, transform.parent);
-        DragOnPic cmpt_cm = ball.GetComponent<DragOnPic>();
+        DragOnPic ballPic = ball.GetComponent<DragOnPic>();
         ball.transform.localPosition = Vector3.zero;
-        cmpt_cm.id = AppData.Instance.MaxBallLv / 2 == 0 ? 1 : AppData.Instance.MaxBallLv / 2 ;
-        cmpt_cm.Refresh();
-        AppData.Instance.ballLv[_index] = cmpt_cm.id;
+        ballPic.id = AppData.Instance.MaxBallLv / 2 == 0 ? 1 : AppData.Instance.MaxBallLv / 2 ;
+        ballPic.Refresh();
+        AppData.Instance.ballLv[_index] = ballPic.id;
         if (!isScale)
         {
             isScale = true;
-            Sequence iSeq_Li2 = DOTween.Sequence();
-            iSeq_Li2.Append(cmpt_cm.transform.DOScale(1.5f, 0.2f));
-            iSeq_Li2.Append(cmpt_cm.transform.DOScale(1f, 0.2f));
-            iSeq_Li2.AppendCallback(() => {
+            Sequence popSeq = DOTween.Sequence();
+            popSeq.Append(ballPic.transform.DOScale(1.5f, 0.2f));
+            popSeq.Append(ballPic.transform.DOScale(1f, 0.2f));
+            popSeq.AppendCallback(() => {
                 isScale = false;
                 getTimer = 0;
                 this.gameObject.SetActive(false);

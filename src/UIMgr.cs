@@ -167,11 +167,10 @@ public class UIMgr : MonoSingleton<UIMgr>
         // The count argument is overwritten: at most 10 pieces fly, fewer only for rewards below
         // 10. For example, coin 3.7 gives 3 pieces, each adding 3.7 / 3.
         count = coin >= 10 ? 10 : (int)coin;
-        float _r = 0;
         // Spacing round a circle: with 10 pieces they are 36 degrees apart. This is float
         // division, so count 0 raises no exception and the value goes unused.
-        float _d = Mathf.PI * 2 / count;
-        int tt = 0;
+        float angleStep = Mathf.PI * 2 / count;
+        int arrived = 0;
         // A reward below 1 spawns nothing and changes no counter; only the callback runs.
         if (count <= 0)
         {
@@ -211,40 +210,40 @@ public class UIMgr : MonoSingleton<UIMgr>
                 go.transform.localPosition = startPos.localPosition + new Vector3(0, 0, -1000);
                 go.SetActive(true);
 
-                float _currentR = UnityEngine.Random.Range(0.5f, 1.2f);
+                float radius = UnityEngine.Random.Range(0.5f, 1.2f);
 
-                Sequence _mySequence1 = DOTween.Sequence();
-                _mySequence1.Append(go.transform.DOScale(35f, 0.5f));
-                _mySequence1.Append(go.transform.DOScale(20f, 0.5f));
+                Sequence scaleSeq = DOTween.Sequence();
+                scaleSeq.Append(go.transform.DOScale(35f, 0.5f));
+                scaleSeq.Append(go.transform.DOScale(20f, 0.5f));
                 // Prop pieces do not spin; the others spin on an endless looping tween.
                 if (type != 4)
                 {
                     go.transform.DORotate(new Vector3(0, 180, 0), UnityEngine.Random.Range(0.25f, 0.35f)).SetLoops(-1);
                 }
-                Sequence _mySequence = DOTween.Sequence();
-                // The first leg bursts out by a random radius of 0.5 to 1.2 at angle _d * i, sin
-                // for x and cos for y, so piece 0 goes straight up.
-                _mySequence.Append(go.transform.DOMove(go.transform.position + new Vector3(_currentR * (float)Math.Sin(_r + _d * i), _currentR * (float)Math.Cos(_r + _d * i), 0), 0.33f));
+                Sequence flySeq = DOTween.Sequence();
+                // The first leg bursts out by a random radius of 0.5 to 1.2 at angle angleStep * i,
+                // sin for x and cos for y, so piece 0 goes straight up.
+                flySeq.Append(go.transform.DOMove(go.transform.position + new Vector3(radius * (float)Math.Sin(angleStep * i), radius * (float)Math.Cos(angleStep * i), 0), 0.33f));
                 // The second leg takes a random 0.55 to 1.05 s, so pieces land in no fixed order.
-                _mySequence.Append(go.transform.DOMove(endPos.transform.position, UnityEngine.Random.Range(0.55f, 1.05f)).SetEase(Ease.InSine));
-                _mySequence.AppendCallback(() =>
+                flySeq.Append(go.transform.DOMove(endPos.transform.position, UnityEngine.Random.Range(0.55f, 1.05f)).SetEase(Ease.InSine));
+                flySeq.AppendCallback(() =>
                 {
                     // isScaleCoin lets only one 0.2 s pulse of the end icon run at a time; pieces
                     // landing during a pulse skip it.
                     if (!isScaleCoin)
                     {
                         isScaleCoin = true;
-                        Sequence _coin = DOTween.Sequence();
-                        _coin.Append(endPos.transform.DOScale(1.5f, 0.1f));
-                        _coin.Append(endPos.transform.DOScale(1f, 0.1f));
-                        _coin.AppendCallback(() =>
+                        Sequence pulseSeq = DOTween.Sequence();
+                        pulseSeq.Append(endPos.transform.DOScale(1.5f, 0.1f));
+                        pulseSeq.Append(endPos.transform.DOScale(1f, 0.1f));
+                        pulseSeq.AppendCallback(() =>
                         {
                             isScaleCoin = false;
                         });
                     }
 
                     Destroy(go);
-                    tt++;
+                    arrived++;
                     // With isPayDia set, pieces only animate and no counter changes.
                     if (!isPayDia)
                     {
@@ -283,9 +282,9 @@ public class UIMgr : MonoSingleton<UIMgr>
                             OpenBoxDlg._instance.propNum.text = AppData.Instance.R_propNum.ToString();
                         }
                     }
-                    // Fires when tt reaches max(count - 1, 1). With 10 pieces that is the 9th
+                    // Fires when arrived reaches max(count - 1, 1). With 10 pieces that is the 9th
                     // arrival; with 1 or 2 pieces it is the first.
-                    if (tt == Mathf.Max(count - 1, 1))
+                    if (arrived == Mathf.Max(count - 1, 1))
                     {
                         if (action != null)
                         {
