@@ -76,7 +76,7 @@ public class GoalControl : MonoBehaviour
     /// <summary>
     /// 本关谱面的事件数，即本关的球数
     /// </summary>
-    public void GetNUm()
+    public void GetNum()
     {
         int id = AppData.Instance.GoalCurrentID;
         allNum = GameInfo.Instance._koreographyList[id].GetTrackByID("GoalPlayer" + id).GetAllEvents().Count;
@@ -85,7 +85,7 @@ public class GoalControl : MonoBehaviour
     /// <summary>
     /// 谱面事件：发出下一个球，更新时间进度条
     /// </summary>
-    public void FireEventDebugLog(KoreographyEvent evt)
+    public void LaunchBall(KoreographyEvent evt)
     {
         GoalPool._instance.CreateOne(launchPoint.position, GoalItemType.GoalItem_Ball, ballIndex);
         ballIndex++;

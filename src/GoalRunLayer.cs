@@ -577,26 +577,26 @@ public class GoalRunLayer : BaseLayer
             return;
         SDKTool._instan.UMStatistics(187, "游戏中冲刺道具点击次数");
         // With no charges left, the game freezes and the player is offered a video ad; the reward
-        // adds one charge and then uses it through Back.
+        // adds one charge and then uses it through UseSkill.
         if (AppData.Instance.R_propNum <= 0)
         {
             Time.timeScale = 0;
             SDKTool._instan.ShowAd(AdType.Video.ToString(), "AD_UNIT_ID_PLACEHOLDER", delegate () {
                 AppData.Instance.R_propNum++;
-                Back();
+                UseSkill();
             });
         }
         else
         {
-            Back();
+            UseSkill();
 
         }
     }
 
-    void Back()
+    void UseSkill()
     {
-        // Back also restores the time scale after the ad, even when the game is no longer playing
-        // and no charge is used.
+        // UseSkill also restores the time scale after the ad, even when the game is no longer
+        // playing and no charge is used.
         R_propNum.text = AppData.Instance.R_propNum.ToString();
         Time.timeScale = 1;
         if (GameInfo.Instance.isPlaying)

@@ -321,7 +321,7 @@ public class ResultLayer : BaseLayer
         }
         if (GameInfo.Instance._gameMode == GameMode.Goal)
         {
-            GaolResult();
+            GoalResult();
         }
         if (GameInfo.Instance._gameMode == GameMode.JumpGame)
         {
@@ -551,7 +551,7 @@ public class ResultLayer : BaseLayer
         }));
     }
 
-    void GaolResult()
+    void GoalResult()
     {
         // The played level: the id before its advance, or the id itself on the last level.
         int level = GoalControl._instance.isToNext ? AppData.Instance.GoalCurrentID - 1 : AppData.Instance.GoalCurrentID;
@@ -1383,12 +1383,12 @@ public class ResultLayer : BaseLayer
             }
 
             SoundManager.Instance.PauseBG();
-            GoalControl._instance.GetNUm();
+            GoalControl._instance.GetNum();
             //播放谱面
             Koreographer.Instance.ClearEventRegister();
             //解除绑定
             Koreographer.Instance.UnregisterForAllEvents(GoalControl._instance.musicPlayer);
-            Koreographer.Instance.RegisterForEvents("GoalPlayer" + AppData.Instance.GoalCurrentID.ToString(), GoalControl._instance.FireEventDebugLog);
+            Koreographer.Instance.RegisterForEvents("GoalPlayer" + AppData.Instance.GoalCurrentID.ToString(), GoalControl._instance.LaunchBall);
             // The song is loaded and then stopped at once, so the chart is ready without
             // playing before the run layer opens.
             GoalControl._instance.musicPlayer.LoadSong(GameInfo.Instance._koreographyList[AppData.Instance.GoalCurrentID], 0, true);

@@ -141,9 +141,9 @@ public class MergeTests : SceneTest
         ToMerge();
         GoalControl goal = GoalControl._instance;
         goal.Init();
-        goal.GetNUm();
-        goal.FireEventDebugLog(new KoreographyEvent());
-        goal.FireEventDebugLog(new KoreographyEvent());
+        goal.GetNum();
+        goal.LaunchBall(new KoreographyEvent());
+        goal.LaunchBall(new KoreographyEvent());
         var items = GoalPool._instance.createGoalItemList.ToList();
         Assert.Equal(new[] { 0, 1 }, items.Select(i => i._index));
         Assert.All(items, i => Assert.True(i.gameObject.activeSelf));
