@@ -142,7 +142,7 @@ public class CheckLayer : BaseLayer
         Sequence sq = DOTween.Sequence();
         sq.Append(DOTween.To(value =>
         {
-            double num = Math.Floor((double)value);
+            double num = Math.Floor(value);
             content.offsetMax = new Vector2(0, (float)num);
         }, 200, 0f, 0.6f));
         sq.AppendCallback(() =>
@@ -167,7 +167,7 @@ public class CheckLayer : BaseLayer
         Lv.text = UserData._instance.MyLevel.ToString();
         // Integer exp values are cast to float so the fill is a fraction from 0 to 1. An upExp of
         // 0 would divide by zero.
-        exp_Slider.fillAmount = (float)UserData._instance.currentExp / (float)UserData._instance.upExp;
+        exp_Slider.fillAmount = (float)UserData._instance.currentExp / UserData._instance.upExp;
         //解锁左右滑球
         if (!AppData.Instance.isLockEndless && AppData.Instance.MaxBallLv >= 5)
         {

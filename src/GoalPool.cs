@@ -69,10 +69,9 @@ public class GoalPool : BaseBehavior
     public GoalItem CreateOne(Vector3 target, GoalItemType goalItemType,int _index,bool isReady = false)
     {
         //组件id
-        int _id = 0;
         // The enum value doubles as an index into goalList, so the prefab order in goalList must
         // match the GoalItemType order.
-        _id = (int)goalItemType;
+        int _id = (int)goalItemType;
         //组件对象池名字
         var goalObjName = "Pool_" + goalList[_id].name;
         //获取指定名称的组件对象池

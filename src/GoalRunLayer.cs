@@ -133,8 +133,6 @@ public class GoalRunLayer : BaseLayer
     {
         _instance = this;
     }
-    static Action gt;
-    static Action gu;
 
     public override void OnShow(object obj)
     {

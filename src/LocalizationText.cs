@@ -38,12 +38,11 @@ public class LocalizationText : Text
         {
             keyStr = this.text;
         }
-        string str = keyStr;
-        string S = string.Empty;
+        string result = string.Empty;
         // "-1" means outside a key; an empty string means just inside the opening '#'. Example:
         // "Hi #k#!" becomes "Hi " + GetString("k") + "!".
         string key = "-1";
-        foreach (var h in str)
+        foreach (var h in keyStr)
         {
             if (h == '#' && key == "-1")
             {
@@ -54,7 +53,7 @@ public class LocalizationText : Text
                 //解码key
                 if (key != string.Empty)
                 {
-                    S += LocalizationManager.Instance.GetString(key);
+                    result += LocalizationManager.Instance.GetString(key);
                     key = "-1";
                 }
             }
@@ -64,11 +63,11 @@ public class LocalizationText : Text
             }
             else
             {
-                S += h;
+                result += h;
             }
         }
         // A key that is opened but never closed is dropped from the output.
-        this.text = S;
+        this.text = result;
     }
 
     public void SetText(string str)

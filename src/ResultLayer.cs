@@ -895,11 +895,11 @@ public class ResultLayer : BaseLayer
             // Each new star adds 1/90 of fill ten times, 0.02 s apart. That totals 1/9, one ninth
             // of the bar per star, and the line after the loop snaps the fill to the exact count
             // to remove float drift.
-            float _eve = 1.0f / (float)90;
+            float step = 1.0f / 90;
             for (int j = 0; j < 10; j++)
             {
                 yield return new WaitForSeconds(0.02f);
-                newStarSlider.fillAmount += _eve;
+                newStarSlider.fillAmount += step;
             }
             // The bar holds nine stars: 3 stars means fillAmount 3/9 ≈ 0.333.
             newStarSlider.fillAmount = UserData._instance._newStarNum / 9f;

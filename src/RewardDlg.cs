@@ -217,7 +217,6 @@ public class RewardDlg : BaseDlg
         current[currentNum].SetActive(false);
         notyet[currentNum].SetActive(false);
 
-        List<int > propIdx = new List<int >();
         // Switches on the slot, day 1 to 7 of the track. The diamond amounts for days 1 to 7 are
         // 10, 20, 30, 30, 40, 50 and 50.
         switch (currentNum + 1)
@@ -437,7 +436,6 @@ public class RewardDlg : BaseDlg
         current[currentNum].SetActive(false);
         notyet[currentNum].SetActive(false);
 
-        List<int> propIdx = new List<int>();
         // The cash amounts for days 1 to 7 of the track are 0.5, 1.0, 1.0, 0.5, 0.5, 0.5 and 5.0.
         switch (currentNum + 1)
         {
@@ -533,7 +531,6 @@ public class RewardDlg : BaseDlg
             current[currentNum].SetActive(false);
             notyet[currentNum].SetActive(false);
 
-            List<int> propIdx = new List<int>();
             // The same diamond amounts and dialog layout as in GetReward for days 1 to 7.
             switch (currentNum + 1)
             {

@@ -353,7 +353,7 @@ public class UIMgr : MonoSingleton<UIMgr>
             GameObject prefab = MonoSingleton<ResourceManager>.Instance.GetResource<GameObject>(typeof(T).Name);
             if (prefab != null)
             {
-                _showLayer = (BaseLayer)Instantiate(prefab, _layerRoot).GetComponent<T>();
+                _showLayer = Instantiate(prefab, _layerRoot).GetComponent<T>();
                 _layers.Add(typeof(T), _showLayer);
                 _showLayer.OnShow(obj);
             }
