@@ -1,4 +1,4 @@
-// The engine's part of the scene: builds in code what the scripts expect (host.md) — the UI root
+// The engine's part of the scene: builds in code what the scripts expect — the UI root
 // with every layer and dialog, each widget a script reads (a child named after its field, with the
 // field's component), the lists and prefabs, the managers and world objects — and wires the
 // buttons as the scripts expect. The start program and the tests both build their scene here.

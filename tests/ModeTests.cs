@@ -9,7 +9,7 @@ public class ModeTests : SceneTest
     static SkinInfo Skin(int lv) => Check.skinInfoList[lv].GetComponent<SkinInfo>();
 
     [Fact]
-    public void Job6_ModeSelectShowsSkinsLocksAndTeaching()
+    public void ModeSelect_ShowsSkinsLocksAndTeaching()
     {
         ToMerge();
         Click("CheckBtn");
@@ -35,7 +35,7 @@ public class ModeTests : SceneTest
     }
 
     [Fact]
-    public void Job6_LocksOpenByMaxBallLvAfterTheClip()
+    public void ModeSelect_LocksOpenByMaxBallLvAfterTheClip()
     {
         App.MaxBallLv = 6;
         App.isLockJump = true;
@@ -76,7 +76,7 @@ public class ModeTests : SceneTest
     }
 
     [Fact]
-    public void Job7_ModeButtonsOpenTheirLayers()
+    public void ModeButtons_OpenTheirLayers()
     {
         ToMerge();
         Click("CheckBtn");
@@ -138,7 +138,7 @@ public class ModeTests : SceneTest
     }
 
     [Fact]
-    public void Job7_AdButtonsUnlockOnlyAfterAWatchedAd()
+    public void ModeButtons_AdButtonsUnlockOnlyAfterAWatchedAd()
     {
         ToMerge();
         Click("CheckBtn");
@@ -167,7 +167,7 @@ public class ModeTests : SceneTest
     }
 
     [Fact]
-    public void Job7_PaidButtonsPayOnlyAfterAWatchedAd()
+    public void ModeButtons_PaidButtonsPayOnlyAfterAWatchedAd()
     {
         ToMerge();
         Click("CheckBtn");
@@ -199,7 +199,7 @@ public class ModeTests : SceneTest
     }
 
     [Fact]
-    public void Job7_WarLayoutsTakeTurnsByWarID()
+    public void ModeButtons_WarLayoutsTakeTurnsByWarID()
     {
         ToMerge();
         Click("CheckBtn");
@@ -224,7 +224,7 @@ public class ModeTests : SceneTest
     static int Sprite(int i) => Point.pointSprites.IndexOf(Cell(i).pointColor.sprite);
 
     [Fact]
-    public void Job8_CheckpointGridShowsLockedCurrentPassedAndReward()
+    public void LevelSelect_CheckpointGridShowsLockedCurrentPassedAndReward()
     {
         App.MaxPoint = 60;
         App.pointStarList[3] = 2;
@@ -261,7 +261,7 @@ public class ModeTests : SceneTest
     }
 
     [Fact]
-    public void Job8_RewardCellAtMaxPointIsClickable()
+    public void LevelSelect_RewardCellAtMaxPointIsClickable()
     {
         App.MaxPoint = 10;
         ToMerge();
@@ -277,7 +277,7 @@ public class ModeTests : SceneTest
     }
 
     [Fact]
-    public void Job8_GoalAndJumpGridsOpenOnlyTheirLevels()
+    public void LevelSelect_GoalAndJumpGridsOpenOnlyTheirLevels()
     {
         App.isLockGoal = App.isLockJump = true;
         App.GoalMaxID = 5;
@@ -311,7 +311,7 @@ public class ModeTests : SceneTest
     }
 
     [Fact]
-    public void Job8_ACellPressStartsItsLevel()
+    public void LevelSelect_ACellPressStartsItsLevel()
     {
         App.MaxPoint = 3;
         App.GoalCurrentID = 2;
@@ -343,7 +343,7 @@ public class ModeTests : SceneTest
     }
 
     [Fact]
-    public void Job8_TeachThenTrialPopupOnce()
+    public void LevelSelect_TeachThenTrialPopupOnce()
     {
         ToMerge();
         Click("CheckBtn");

@@ -43,7 +43,7 @@ public class PlayTests : SceneTest
     }
 
     [Fact]
-    public void Job10_CheckpointLevelPassedAtTheFinishOpensTheNext()
+    public void Play_CheckpointLevelPassedAtTheFinishOpensTheNext()
     {
         App.MaxPoint = 3;
         ToMerge();
@@ -76,7 +76,7 @@ public class PlayTests : SceneTest
     }
 
     [Fact]
-    public void Job10_GoalLevelFailsAtItsLastMissMarker()
+    public void Play_GoalLevelFailsAtItsLastMissMarker()
     {
         App.GoalMaxID = 1;
         Mode("AdBtn2", "GoalGameBtn");
@@ -98,7 +98,7 @@ public class PlayTests : SceneTest
     }
 
     [Fact]
-    public void Job10_GoalMissesAllowedPerLevelAndPassAfterTheLastBall()
+    public void Play_GoalMissesAllowedPerLevelAndPassAfterTheLastBall()
     {
         Mode("AdBtn2", "GoalGameBtn");
         Play(0);
@@ -116,7 +116,7 @@ public class PlayTests : SceneTest
     }
 
     [Fact]
-    public void Job10_LevelsAdvanceUnlockOnlyPastTheHighestAndStayOnTheLast()
+    public void Play_LevelsAdvanceUnlockOnlyPastTheHighestAndStayOnTheLast()
     {
         (App.GoalMaxID, App.jumpMaxID) = (2, 11);
         Mode("AdBtn2", "GoalGameBtn");
@@ -149,7 +149,7 @@ public class PlayTests : SceneTest
     }
 
     [Fact]
-    public void Job10_EndlessTeachesTheSkillOnAFirstRunThenEndsAtAnObstacle()
+    public void Play_EndlessTeachesTheSkillOnAFirstRunThenEndsAtAnObstacle()
     {
         Mode("AdBtn1", "EndlessGameBtn");
         Click("Pinger");
@@ -182,7 +182,7 @@ public class PlayTests : SceneTest
     }
 
     [Fact]
-    public void Job10_AHeartRevivesADeathOrAFailedGoalAndNoneEndsTheRun()
+    public void Play_AHeartRevivesADeathOrAFailedGoalAndNoneEndsTheRun()
     {
         App._xinNum = 1;
         App.isPassEndlessTeach = true;
@@ -244,7 +244,7 @@ public class PlayTests : SceneTest
     }
 
     [Fact]
-    public void Job10_JumpLevelPassedAfterItsJumpsAndTheNextStartsFromNone()
+    public void Play_JumpLevelPassedAfterItsJumpsAndTheNextStartsFromNone()
     {
         Mode("AdBtn3", "JumpGameBtn");
         Play(0);
@@ -269,7 +269,7 @@ public class PlayTests : SceneTest
     }
 
     [Fact]
-    public void Job10_ShootTapThrowsABallTheBasketPraisesTheGroundEndsTheRun()
+    public void Play_ShootTapThrowsABallTheBasketPraisesTheGroundEndsTheRun()
     {
         ToMerge();
         Click("CheckBtn");

@@ -13,7 +13,7 @@ public class RunResultTests : SceneTest
     static void Result(float wait = 3) { UIMgr.Instance.ShowLayer<ResultLayer>(); Driver.Wait(wait); }
 
     [Fact]
-    public void Job9_EndlessRunStartsAfterCountdownPausesAndReturns()
+    public void RunHud_EndlessRunStartsAfterCountdownPausesAndReturns()
     {
         Enter("EndlessGameBtn", "AdBtn1");
         Assert.True(Run.endlessGameUI.activeSelf && !Run.goalGameUI.activeSelf && !Run.jumpInfo2.jumpInfoObj.activeSelf);
@@ -57,7 +57,7 @@ public class RunResultTests : SceneTest
     }
 
     [Fact]
-    public void Job9_EndlessRecordWrittenOnceWhenReached()
+    public void RunHud_EndlessRecordWrittenOnceWhenReached()
     {
         App.endlessMax = 30;
         Enter("EndlessGameBtn", "AdBtn1");
@@ -79,7 +79,7 @@ public class RunResultTests : SceneTest
     }
 
     [Fact]
-    public void Job9_GoalAndJumpHudPerLevel()
+    public void RunHud_GoalAndJumpHudPerLevel()
     {
         Enter("GoalGameBtn", "AdBtn2");
         UIMgr.Instance.ShowLayer<ResultLayer>();
@@ -125,7 +125,7 @@ public class RunResultTests : SceneTest
     }
 
     [Fact]
-    public void Job9_ReadyAnimRevivesEachMode()
+    public void RunHud_ReadyAnimRevivesEachMode()
     {
         Enter("EndlessGameBtn", "AdBtn1");
         Player.death = true;
@@ -153,7 +153,7 @@ public class RunResultTests : SceneTest
     }
 
     [Fact]
-    public void Job9_SkillPaysWithAnAdOrSpendsACharge()
+    public void RunHud_SkillPaysWithAnAdOrSpendsACharge()
     {
         App.isPassEndlessTeach = true;
         Enter("EndlessGameBtn", "AdBtn1");
@@ -180,7 +180,7 @@ public class RunResultTests : SceneTest
     }
 
     [Fact]
-    public void Job10_CheckpointPassShowsStarsAndPaysDiamonds()
+    public void Result_CheckpointPassShowsStarsAndPaysDiamonds()
     {
         ToMerge();
         App.MaxBallLv = 2;
@@ -206,7 +206,7 @@ public class RunResultTests : SceneTest
     }
 
     [Fact]
-    public void Job10_StarThresholdsAndOnlyNewStarsCount()
+    public void Result_StarThresholdsAndOnlyNewStarsCount()
     {
         ToMerge();
         App.pointStarList[3] = 1;
@@ -229,7 +229,7 @@ public class RunResultTests : SceneTest
     }
 
     [Fact]
-    public void Job10_KeysAtThreeAndSixChestAtNine()
+    public void Result_KeysAtThreeAndSixChestAtNine()
     {
         ToMerge();
         UserData._instance._newStarNum = 5;
@@ -248,7 +248,7 @@ public class RunResultTests : SceneTest
     }
 
     [Fact]
-    public void Job10_CoinLevelsAndDiamondLevels()
+    public void Result_CoinLevelsAndDiamondLevels()
     {
         ToMerge();
         UserData._instance.getSpeed = 10;
@@ -293,7 +293,7 @@ public class RunResultTests : SceneTest
     }
 
     [Fact]
-    public void Job10_FailLabelsAndRedPacketOnSecondFail()
+    public void Result_FailLabelsAndRedPacketOnSecondFail()
     {
         ToMerge();
         Pass(7);
@@ -334,7 +334,7 @@ public class RunResultTests : SceneTest
     }
 
     [Fact]
-    public void Job10_InterstitialEveryGkcpResultsAndReliveVideo()
+    public void Result_InterstitialEveryGkcpResultsAndReliveVideo()
     {
         ToMerge();
         App.hbCheck = "1";
@@ -357,7 +357,7 @@ public class RunResultTests : SceneTest
     }
 
     [Fact]
-    public void Job10_GetAndDoubleGet()
+    public void Result_GetAndDoubleGet()
     {
         ToMerge();
         UserData._instance.getSpeed = 1;
@@ -402,7 +402,7 @@ public class RunResultTests : SceneTest
     }
 
     [Fact]
-    public void Job10_AgainRestartsEachMode()
+    public void Result_AgainRestartsEachMode()
     {
         ToMerge();
         Driver.Wait(2.5f);
